@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ChorerColider : MonoBehaviour {
+	
+	private playerMove pm;
+
+	void Start () {
+		pm = transform.parent.GetComponent<playerMove>();
+	}
+	
+	//triger base
+	void OnTriggerEnter(Collider other) {
+		// Unit models are children, so their parent object is stored. Training targets are stored
+		// themselves.
+		if(other.tag == "EnemyMdl" || other.tag == "FriendsMdl" || other.tag == "PlayerMdl" ){
+			// The check keeps one entry per object even when several colliders enter.
+			if(!pm.choperCell.Contains(other.transform.parent.gameObject)){
+				pm.choperCell.Add(other.transform.parent.gameObject);
+			}
+		}else if(other.tag == "training_target"){
+			if(!pm.choperCell.Contains(other.transform.gameObject)){
+				pm.choperCell.Add(other.transform.gameObject);
+			}
+		}
+	}
+
+	void OnTriggerExit(Collider other) {
+		if(other.tag == "EnemyMdl" || other.tag == "FriendsMdl" || other.tag == "PlayerMdl" ){
+			if(pm.choperCell.Contains(other.transform.parent.gameObject)){
+				pm.choperCell.Remove(other.transform.parent.gameObject);
+			}
+		}else if(other.tag == "training_target"){
+			if(pm.choperCell.Contains(other.transform.gameObject)){
+				pm.choperCell.Remove(other.transform.gameObject);
+			}
+		}
+	}
+	void Update () {
+	
+	}
+	
+}

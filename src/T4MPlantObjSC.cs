@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No members; the component itself marks the object.
+/// </summary>
+public class T4MPlantObjSC : MonoBehaviour 
+{}

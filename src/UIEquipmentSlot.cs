@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Visual representation of an equipment slot.
+/// </summary>
+
+[AddComponentMenu("NGUI/Examples/UI Equipment Slot")]
+public class UIEquipmentSlot : UIItemSlot
+{
+	public InvEquipment equipment;
+	public InvBaseItem.Slot slot;
+
+	/// <summary>
+	/// The slot shows as empty while no equipment is assigned.
+	/// </summary>
+	protected override InvGameItem observedItem { get { return (equipment != null) ? equipment.GetItem(slot) : null; } }
+
+	/// <summary>
+	/// With no equipment, the offered item is handed back unchanged.
+	/// </summary>
+	protected override InvGameItem Replace (InvGameItem item)
+	{
+		return (equipment != null) ? equipment.Replace(slot, item) : item;
+	}
+}
