@@ -6,6 +6,8 @@ using DRADELOR.Events;
 /// </summary>
 public class BasicControl : DRADELOR_EventDispatcher
 {
+	public const string BUTTON_CLICK = DRADELOR_Event.BUTTON_CLICK;
+
 	// Use this for initialization
 	void Start () {
 	}

@@ -1,9 +1,6 @@
 using UnityEngine;
 
 using Models;
-using Messages.Server;
-using Messages.Client;
-using Engine;
 using Manager;
 
 public class pnl_About : MonoBehaviour {

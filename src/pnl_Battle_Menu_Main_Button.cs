@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Helper;
 using DRADELOR.Events;
 using Holoville.HOTween;
 using Utilit;

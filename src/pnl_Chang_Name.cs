@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRADELOR.ThemeEngine;
 using DRADELOR.Events;
 using System;
 using Models;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Models;
 using Manager;
-using Service;
 using DRADELOR.Events;
 using Utilit;
 using Parsers;

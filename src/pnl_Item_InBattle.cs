@@ -1,7 +1,6 @@
 using UnityEngine;
 using Models;
 using Manager;
-using DRADELOR.Common;
 using Utilit;
 
 /// <summary>

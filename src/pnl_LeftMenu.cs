@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using DRADELOR.util;
 using DRADELOR.Events;
 using DRADELOR.JSON;
-using Infrastructure;
 using System.Collections.Generic;
 using System;
 using Utilit;

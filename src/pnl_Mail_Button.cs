@@ -1,5 +1,4 @@
 using UnityEngine;
-using DRADELOR.util;
 using System;
 using DRADELOR.Events;
 using Models;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DRADELOR.util;
 using DRADELOR.Events;
 using DRADELOR.JSON;
 using Models;

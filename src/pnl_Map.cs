@@ -1,8 +1,6 @@
 using UnityEngine;
-using DRADELOR.util;
 using DRADELOR.Events;
 using DRADELOR.JSON;
-using Infrastructure;
 using System;
 using Utilit;
 using Manager;

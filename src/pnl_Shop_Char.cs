@@ -1,6 +1,4 @@
 using DRADELOR.Events;
-using DRADELOR.System.Net;
-using DRADELOR.Utils;
 using Manager;
 using Models;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using DRADELOR.Events;
 using UnityEngine;
-using DRADELOR.Utils;
 using Manager;
 using Models;
 using Utilit;

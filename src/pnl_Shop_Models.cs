@@ -1,5 +1,4 @@
 using DRADELOR.Events;
-using DRADELOR.System.Net;
 using Manager;
 using UnityEngine;
 

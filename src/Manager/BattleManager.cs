@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using DRADELOR.JSON;
 using Models;
-using Managers;
 using Utilit;
 namespace Manager
 {

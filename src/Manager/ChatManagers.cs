@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DRADELOR.JSON;
 using Models;
 using Models.Chat;
-using Managers;
 
 namespace Manager
 {

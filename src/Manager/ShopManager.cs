@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Models;
 using ExitGames.Client.Photon;
-using Controller;
 using Utilit;
 
 namespace Manager

@@ -1,0 +1,67 @@
+// The scene list: Unity's scenes are not written, so for each scene this names the objects that the scene
+// file would hold, by path, and the game's scripts on them, and sets the few fields the editor would set.
+// The scripts look up or make the rest of their children themselves. Objects are built inactive and then
+// switched on, so every script of the scene exists before the first Awake, as when Unity loads a scene.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	/// <summary>Build order: index 0 is the first scene, as in Unity's build settings.</summary>
+	public static readonly string[] Levels = { "start", "server_set_check", "preload", "menu", "game_menu", "FarmMap", "TrenningZone" };
+
+	static readonly Dictionary<string, string[]> list = new Dictionary<string, string[]>
+	{
+		{ "start", new[] { "DownloadObb:DownloadObbExample" } },
+		{ "server_set_check", new[] { "pnl_Server_List:pnl_Server_List", "pnl_No_Validator:pnl_No_Validator" } },
+		{ "preload", new[] { "ServerInit:ServerInit", "preLoader:preLoader" } },
+		{ "menu", new[] { "Menu:pnl_Menu", "Menu/WaitPanel:pnl_Wait_Panel", "Menu/RegistrPanel:pnl_Registr_Panel", "Menu/RecoverPanel:pnl_Recover_Panel" } },
+		{ "game_menu", new[] { "UI Root/InterfaseManager:InterfaseManager" } },
+		{ "FarmMap", new[] { "UI Root/FarmInterfase:FarmInterfase" } },
+		{ "battle", new[] { "world", "UI Root/MainInterfase:MainInterfase", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main" } },
+	};
+
+	public static void Install()
+	{
+		EngineLoop.levels = Levels;
+		EngineLoop.SceneBuilder = Build;
+	}
+
+	/// <summary>Builds a scene's objects; a name the list does not hold is a battle map, loaded by the name the server gives.</summary>
+	public static void Build(string scene)
+	{
+		string[] spec;
+		if (!list.TryGetValue(scene, out spec)) spec = list["battle"];
+		List<GameObject> roots = new List<GameObject>();
+		GameObject cam = Root("Main Camera", roots);
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		GameObject gui = Root("GUICamera", roots);
+		gui.AddComponent<Camera>();
+		gui.AddComponent<UICamera>();
+		foreach (string entry in spec)
+		{
+			string[] parts = entry.Split(':');
+			string[] path = parts[0].Split(new[] { '/' }, 2);
+			GameObject go = Root(path[0], roots);
+			if (path.Length > 1) go = go.transform.FindChild(path[1]).gameObject;
+			if (parts.Length > 1)
+				foreach (string script in parts[1].Split(','))
+					if (go.AddComponent(script) == null) throw new InvalidOperationException("no script " + script);
+		}
+		if (scene == "server_set_check")
+			Root("pnl_No_Validator", roots).GetComponent<pnl_No_Validator>().t_s_list = Root("pnl_Server_List", roots).transform;
+		foreach (GameObject go in roots) go.SetActive(true);
+	}
+
+	static GameObject Root(string name, List<GameObject> roots)
+	{
+		GameObject go = roots.Find(r => r.name == name);
+		if (go != null) return go;
+		go = new GameObject(name);
+		go.SetActive(false);
+		roots.Add(go);
+		return go;
+	}
+}

@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.AudioClip, AudioSource, Animation, Animator, Light, Rigidbody, Terrain and TextAsset
+// (Unity engine): data holders that play, animate and simulate nothing. Animator keeps the parameters set on it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+	}
+
+	public class AudioSource : Behaviour
+	{
+	}
+
+	public class Animation : Behaviour
+	{
+	}
+
+	public class Light : Behaviour
+	{
+	}
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic;
+		public bool freezeRotation;
+	}
+
+	// A flat terrain at the height of its object.
+	public class Terrain : Behaviour
+	{
+		public static Terrain activeTerrain { get { return Object.FindObjectOfType<Terrain>(); } }
+		public float SampleHeight(Vector3 worldPosition) { return 0f; }
+	}
+
+	public class TextAsset : Object
+	{
+		public string text = "";
+	}
+
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
+		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
+	}
+}
