@@ -88,7 +88,7 @@ public static class Host
 	}
 
 	/// <summary>K=V pairs after the code; V typed as i:5, s:text, f:1.5, b:true, z:text (compressed). An s: or z:
-	/// value runs to the next K= pair, so it may hold spaces.</summary>
+	/// value runs to the next K= pair, so it may hold spaces; s:@FILE and z:@FILE take the text of a file.</summary>
 	static Dictionary<byte, object> Parameters(string[] w)
 	{
 		Dictionary<byte, object> p = new Dictionary<byte, object>();
@@ -107,6 +107,7 @@ public static class Host
 	static object Value(string v)
 	{
 		string body = v.Length > 2 ? v.Substring(2) : "";
+		if (body.StartsWith("@")) body = System.IO.File.ReadAllText(body.Substring(1));
 		switch (v.Substring(0, 2))
 		{
 		case "i:": return int.Parse(body, CultureInfo.InvariantCulture);

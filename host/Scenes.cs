@@ -6,10 +6,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>Build order: index 0 is the first scene, as in Unity's build settings.</summary>
 	public static readonly string[] Levels = { "start", "server_set_check", "preload", "menu", "game_menu", "FarmMap", "TrenningZone" };
+
+	const string IM = "UI Root/InterfaseManager/";
 
 	static readonly Dictionary<string, string[]> list = new Dictionary<string, string[]>
 	{
@@ -17,7 +19,14 @@ public static class Scenes
 		{ "server_set_check", new[] { "pnl_Server_List:pnl_Server_List", "pnl_No_Validator:pnl_No_Validator" } },
 		{ "preload", new[] { "ServerInit:ServerInit", "preLoader:preLoader" } },
 		{ "menu", new[] { "Menu:pnl_Menu", "Menu/WaitPanel:pnl_Wait_Panel", "Menu/RegistrPanel:pnl_Registr_Panel", "Menu/RecoverPanel:pnl_Recover_Panel" } },
-		{ "game_menu", new[] { "UI Root/InterfaseManager:InterfaseManager" } },
+		{ "game_menu", new[] { "UI Root/InterfaseManager:InterfaseManager", IM + "Left_Menu:pnl_LeftMenu", IM + "Information:pnl_Information",
+			IM + "Chat:pnl_Chat", IM + "PlayerList:pnl_Players", IM + "Barracks:pnl_Barracks", IM + "Map:pnl_Map", IM + "Shop:pnl_Shop",
+			IM + "AddSkill:pnl_Add_Skills", IM + "ItemCount:pnl_ItemCount", IM + "AddSkillPopUp:pnl_Add_Skill_PopUp",
+			IM + "PlayerOnServerDetals:pnl_Chars_Detals", IM + "PushMsg:pnl_PushMsg", IM + "MinusWSkill:pnl_MinusWSkill",
+			IM + "BattleMenu:pnl_Battle_Menu", IM + "BattleMenu/BGPopUp:pnl_FindBattle_PopUp", IM + "Upgrade:pnl_Upgrade", IM + "Rating:pnl_Rating",
+			IM + "OffMenu:pnl_Off_Menu", IM + "Settings:pnl_Settings", IM + "AdminMessagesPopap:pnl_Admin_Msg", IM + "Friends:pnl_Friends",
+			IM + "FrendPopUp:pnl_Friend_Pop_UP", IM + "Web:pnl_Web_Pay", IM + "HelpTopic:pnl_Help", IM + "FarmBattlePopup:pnl_Farm_Battle_Popup",
+			IM + "BinusCode:pnl_Bonus_Code", IM + "MailSystem:pnl_Mail_Menu" } },
 		{ "FarmMap", new[] { "UI Root/FarmInterfase:FarmInterfase" } },
 		{ "battle", new[] { "world", "UI Root/MainInterfase:MainInterfase", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main" } },
 	};
@@ -43,16 +52,35 @@ public static class Scenes
 		foreach (string entry in spec)
 		{
 			string[] parts = entry.Split(':');
-			string[] path = parts[0].Split(new[] { '/' }, 2);
-			GameObject go = Root(path[0], roots);
-			if (path.Length > 1) go = go.transform.FindChild(path[1]).gameObject;
+			GameObject go = At(parts[0], roots);
 			if (parts.Length > 1)
 				foreach (string script in parts[1].Split(','))
 					if (go.AddComponent(script) == null) throw new InvalidOperationException("no script " + script);
 		}
 		if (scene == "server_set_check")
 			Root("pnl_No_Validator", roots).GetComponent<pnl_No_Validator>().t_s_list = Root("pnl_Server_List", roots).transform;
+		Func<string, GameObject> at = p => At(p, roots);
+		Lobby(scene, at);
+		Shop(scene, at);
+		Barracks(scene, at);
+		Battle(scene, at);
+		Farm(scene, at);
 		foreach (GameObject go in roots) go.SetActive(true);
+	}
+
+	// Each part of the game adds the objects and editor-set fields its jobs need (Scenes.*.cs); at(PATH)
+	// gives the object at PATH in the scene being built, made (inactive until the scene starts) if missing.
+	static partial void Lobby(string scene, Func<string, GameObject> at);
+	static partial void Shop(string scene, Func<string, GameObject> at);
+	static partial void Barracks(string scene, Func<string, GameObject> at);
+	static partial void Battle(string scene, Func<string, GameObject> at);
+	static partial void Farm(string scene, Func<string, GameObject> at);
+
+	static GameObject At(string path, List<GameObject> roots)
+	{
+		string[] parts = path.Split(new[] { '/' }, 2);
+		GameObject go = Root(parts[0], roots);
+		return parts.Length > 1 ? go.transform.FindChild(parts[1]).gameObject : go;
 	}
 
 	static GameObject Root(string name, List<GameObject> roots)

@@ -68,7 +68,7 @@ public class ServerInit : MonoBehaviour {
             if(photonServer.Status == "Conected"){
                 Debug.Log("ISCONNECTED");   
                 _isConected = true;
-                photonServer.SendOperation("login",p_last_email, p_last_pass, GetPlatformID(Application.platform));
+                photonServer.SendOperation("login",p_last_email, pnl_Menu.p_last_pass, GetPlatformID(Application.platform));
                 show_disconect_type = false;
 				if (reconectEvent != null)
 					reconectEvent(1);

@@ -59,6 +59,17 @@ public class pnl_Menu : Pnl_Basic {
 	void Awake()
 	{
         Localizer.Initialize();
+        // The configs have arrived ("menu" ends ConfigManager's chain): set up what reads them.
+        SoundManager.Init();
+        Manager.PlayerManager.Init();
+        Manager.ItemManager.Init();
+        Manager.ShopManager.Init();
+        Manager.UpgradeManager.Init();
+        Manager.ServerStatusManager.Init();
+        SQLManagers.Init();
+        SkillsConfigParser.Init();
+        Parsers.BankParser.Init();
+        Manager.FarmParserManager.Init();
 		if (!PlayerPrefs.HasKey("last_email"))
 			PlayerPrefs.SetString ("last_email","Email");
 

@@ -153,7 +153,8 @@ namespace ExitGames.Client.Photon
 		public static string Format(object value)
 		{
 			if (value == null) return "null";
-			if (value is string) return (string)value;
+			string text = value as string;
+			if (text != null) return text.Length > 80 ? text.Substring(0, 80).Replace('\n', ' ') + "…(" + text.Length + " chars)" : text;
 			byte[] bytes = value as byte[];
 			if (bytes != null) return "byte[" + bytes.Length + "]";
 			StringBuilder sb = new StringBuilder();

@@ -145,9 +145,15 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = step;
 			Time.time += step;
+			// Start runs before any Update, also for the scripts that a Start made (a scene's objects all
+			// exist before its first frame in Unity; here lookups make them as the scripts start).
+			for (bool any = true; any; )
+			{
+				any = false;
+				foreach (Behaviour b in behaviours.ToArray())
+					if (b.Runs && !b.started) { b.started = any = true; CallLifecycle(b, "Start"); }
+			}
 			Behaviour[] now = behaviours.ToArray();
-			foreach (Behaviour b in now)
-				if (b.Runs && !b.started) { b.started = true; CallLifecycle(b, "Start"); }
 			foreach (Behaviour b in now)
 				if (b.Runs && b.started) CallLifecycle(b, "Update");
 			foreach (Invocation i in invokes.ToArray())
