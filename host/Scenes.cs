@@ -11,7 +11,7 @@ public static partial class Scenes
 	/// <summary>Build order: index 0 is the first scene, as in Unity's build settings.</summary>
 	public static readonly string[] Levels = { "start", "server_set_check", "preload", "menu", "game_menu", "FarmMap", "TrenningZone" };
 
-	const string IM = "UI Root/InterfaseManager/";
+	const string IM = "UIRoot/InterfaseManager/";
 
 	static readonly Dictionary<string, string[]> list = new Dictionary<string, string[]>
 	{
@@ -19,7 +19,7 @@ public static partial class Scenes
 		{ "server_set_check", new[] { "pnl_Server_List:pnl_Server_List", "pnl_No_Validator:pnl_No_Validator" } },
 		{ "preload", new[] { "ServerInit:ServerInit", "preLoader:preLoader" } },
 		{ "menu", new[] { "Menu:pnl_Menu", "Menu/WaitPanel:pnl_Wait_Panel", "Menu/RegistrPanel:pnl_Registr_Panel", "Menu/RecoverPanel:pnl_Recover_Panel" } },
-		{ "game_menu", new[] { "UI Root/InterfaseManager:InterfaseManager", IM + "Left_Menu:pnl_LeftMenu", IM + "Information:pnl_Information",
+		{ "game_menu", new[] { "UIRoot/InterfaseManager:InterfaseManager", IM + "Left_Menu:pnl_LeftMenu", IM + "Information:pnl_Information",
 			IM + "Chat:pnl_Chat", IM + "PlayerList:pnl_Players", IM + "Barracks:pnl_Barracks", IM + "Map:pnl_Map", IM + "Shop:pnl_Shop",
 			IM + "AddSkill:pnl_Add_Skills", IM + "ItemCount:pnl_ItemCount", IM + "AddSkillPopUp:pnl_Add_Skill_PopUp",
 			IM + "PlayerOnServerDetals:pnl_Chars_Detals", IM + "PushMsg:pnl_PushMsg", IM + "MinusWSkill:pnl_MinusWSkill",
@@ -27,8 +27,8 @@ public static partial class Scenes
 			IM + "OffMenu:pnl_Off_Menu", IM + "Settings:pnl_Settings", IM + "AdminMessagesPopap:pnl_Admin_Msg", IM + "Friends:pnl_Friends",
 			IM + "FrendPopUp:pnl_Friend_Pop_UP", IM + "Web:pnl_Web_Pay", IM + "HelpTopic:pnl_Help", IM + "FarmBattlePopup:pnl_Farm_Battle_Popup",
 			IM + "BinusCode:pnl_Bonus_Code", IM + "MailSystem:pnl_Mail_Menu" } },
-		{ "FarmMap", new[] { "UI Root/FarmInterfase:FarmInterfase" } },
-		{ "battle", new[] { "world", "UI Root/MainInterfase:MainInterfase", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main" } },
+		{ "FarmMap", new[] { "UIRoot/FarmInterfase:FarmInterfase" } },
+		{ "battle", new[] { "world", "UIRoot/MainInterfase:MainInterfase", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main" } },
 	};
 
 	public static void Install()

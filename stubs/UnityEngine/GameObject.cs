@@ -63,8 +63,24 @@ namespace UnityEngine
 		{
 			if (type == typeof(Transform)) return transform;
 			Component c = (Component)Activator.CreateInstance(type);
+			Serialized(c);
 			AttachComponent(c);
 			return c;
+		}
+
+		/// <summary>As Unity's serializer does for a script's public fields: a string, array or list that the
+		/// scene does not set is empty, never null.</summary>
+		static void Serialized(Component c)
+		{
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.GetValue(c) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+				}
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(string className)

@@ -50,6 +50,13 @@ static class Game
 		Do("type Menu/Input tester", "type Menu/Input2 secret", "click Menu/b_Login", "reply LOGIN 1=i:7 2=i:0 3=i:1", "wait 0.5");
 	}
 
+	/// <summary>Logged in, with the own player's data (configs/player.json) answered as the server does.</summary>
+	public static void ToLobby()
+	{
+		Login();
+		Do("reply ON_SERVER 1=i:1 2=z:" + Config("player.json") + " 3=s:one 4=s:01.01.2025 12:00:00", "wait 0.5");
+	}
+
 	public static List<SentOperation> Sent(byte code) { return PhotonPeer.SentOperations.Where(o => o.Code == code).ToList(); }
 	public static List<SentOperation> Sent(ClientServerOprCode code) { return Sent((byte)code); }
 	public static GameObject Find(string path) { return Host.Find(path); }
