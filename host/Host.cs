@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -42,15 +43,24 @@ public static class Host
 		if (Application.quitRequested) Quit = true;
 	}
 
-	/// <summary>The object at PATH: a scene root's name, then children's names, "/" between.</summary>
+	/// <summary>The object at PATH: a scene root's name, then children's names, "/" between; NAME#N is the N-th
+	/// object of that name (from 1), as the clones of one prefab are; NAME* is one whose name starts with NAME.</summary>
 	public static GameObject Find(string path)
 	{
-		string[] parts = path.Split(new[] { '/' }, 2);
-		GameObject root = null;
-		foreach (GameObject go in EngineLoop.SceneObjects())
-			if (go.transform.parent == null && go.name == parts[0]) { root = go; break; }
-		if (root == null) throw new ArgumentException("no scene root " + parts[0]);
-		return parts.Length == 1 ? root : root.transform.FindChild(parts[1]).gameObject;
+		Transform t = null;
+		foreach (string p in path.Split('/'))
+		{
+			string part = p;
+			int h = part.LastIndexOf('#'), n = 1;
+			if (h >= 0 && int.TryParse(part.Substring(h + 1), out n)) part = part.Substring(0, h); else h = -1;
+			bool prefix = part.EndsWith("*");
+			if (t != null && h < 0 && !prefix) { t = t.FindChild(part); continue; }
+			Transform c = null;
+			foreach (Transform x in t != null ? t.Cast<Transform>() : EngineLoop.SceneObjects().Where(g => g.transform.parent == null).Select(g => g.transform))
+				if ((prefix ? x.name.StartsWith(part.TrimEnd('*')) : x.name == part) && --n == 0) { c = x; break; }
+			t = c ?? throw new ArgumentException("no " + p + (t != null ? " under " + t.name : " scene root"));
+		}
+		return t.gameObject;
 	}
 
 	static void Tap(GameObject go)
@@ -66,12 +76,14 @@ public static class Host
 
 	static void Drag(GameObject from, GameObject to)
 	{
+		Physics.pointed = to.GetComponent<Collider>();
 		UICamera.Press(from);
 		EngineLoop.Frame();
 		UICamera.DragTo(from, to);
 		EngineLoop.Frame();
 		UICamera.Release(from, to);
 		EngineLoop.Frame();
+		Physics.pointed = null;
 	}
 
 	/// <summary>An operation or event code: a number, or a member name of the game's code enums.</summary>

@@ -120,8 +120,9 @@ public class FarmInterfase : MonoBehaviour
         curent_rm = (UILabel)transform.FindChild("rm_c").GetComponent("UILabel");
         curent_bm = (UILabel)transform.FindChild("bm_c").GetComponent("UILabel");
         // SetStatusFarm is polled every second but does nothing until isFarmLoad is set by the
-        // first farm data event.
+        // first farm data event, which the reload of the farm data loaded before entering raises.
         GetInfoPanel();
+        Manager.PlayerManager.UpdateFarmData();
         InvokeRepeating("SetStatusFarm", 0, 1f);
         // The room status is requested right away, and InvokeRepeating with delay 0 requests it
         // again straight after, then every 20 seconds.
@@ -243,8 +244,6 @@ public class FarmInterfase : MonoBehaviour
     {
         if (Manager.PlayerManager._PlayerFarm.farm_b_Out_1 == 0)
         {
-            // Both outer slots show the cost of build type 1 and both gate slots the cost of type
-            // 2.
             b_Out_Building.transform.FindChild("Label").GetComponent<UILabel>().text = Utilit.Localizer.GetText("farm.name_b_pnv") + " 1\n" + Manager.FarmParserManager.farm_build_list[1].cost;
             b_Out_Building.GetComponent<DisableFarmButton>().Enable();
             b_Out_Building_2.GetComponent<DisableFarmButton>().Hide();
@@ -254,7 +253,7 @@ public class FarmInterfase : MonoBehaviour
         else
             if (Manager.PlayerManager._PlayerFarm.farm_b_Out_1 == 1 && Manager.PlayerManager._PlayerFarm.farm_b_Out_2 == 0)
             {
-                b_Out_Building_2.transform.FindChild("Label").GetComponent<UILabel>().text = Utilit.Localizer.GetText("farm.name_b_pnv") + " 2\n" + Manager.FarmParserManager.farm_build_list[1].cost;
+                b_Out_Building_2.transform.FindChild("Label").GetComponent<UILabel>().text = Utilit.Localizer.GetText("farm.name_b_pnv") + " 2\n" + Manager.FarmParserManager.farm_build_list[11].cost;
                 b_Out_Building.GetComponent<DisableFarmButton>().Hide();
                 b_Out_Building_2.GetComponent<DisableFarmButton>().Enable();
                 b_Gate_Building.GetComponent<DisableFarmButton>().Hide();
@@ -272,7 +271,7 @@ public class FarmInterfase : MonoBehaviour
                 else
                     if (Manager.PlayerManager._PlayerFarm.farm_b_Out_Gate_1 == 1 && Manager.PlayerManager._PlayerFarm.farm_b_Out_Gate_2 == 0)
                     {
-                        b_Gate_Building_2.transform.FindChild("Label").GetComponent<UILabel>().text = Utilit.Localizer.GetText("farm.name_b_pv") + " 2\n" + Manager.FarmParserManager.farm_build_list[2].cost;
+                        b_Gate_Building_2.transform.FindChild("Label").GetComponent<UILabel>().text = Utilit.Localizer.GetText("farm.name_b_pv") + " 2\n" + Manager.FarmParserManager.farm_build_list[22].cost;
                         b_Out_Building.GetComponent<DisableFarmButton>().Hide();
                         b_Out_Building_2.GetComponent<DisableFarmButton>().Hide();
                         b_Gate_Building.GetComponent<DisableFarmButton>().Hide();

@@ -109,9 +109,16 @@ public class FarmManager
 		return true;
 	}
 	
+	/// <summary>
+	/// The farm level whose soldier range holds chrLvl, the ranges of PlayerManager.SedDiapazonFromFarmLvl
+	/// (1-5, 6-10, 11-15, 16-25, 26-40, 41-50); 0 above 50.
+	/// </summary>
 	public static int GetChrDiapazon(int chrLvl)
 	{
-		return pnl_Battle_Menu.GetChrDiapazon(chrLvl);
+		int[] top = { 5, 10, 15, 25, 40, 50 };
+		for(int i = 0; i < top.Length; i++)
+			if(chrLvl <= top[i]) return i + 1;
+		return 0;
 	}
 	
 	/// <summary>

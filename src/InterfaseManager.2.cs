@@ -115,10 +115,10 @@ public class InterfaseManager : Pnl_Basic
         isShowBatle = false;
         diapazon = new int[]{1,5};
 
-        // MenuStatus is first set to 0 so that ChangMenuStatus(0) below does not match it and
-        // returns early. Without this, isChang would stay true and no panel would be arranged.
+        // MenuStatus starts at 0 (the map) and isChang is cleared, so the first Update arranges
+        // the map through ReUpdateMenu; ChangMenuStatus(0) below then matches and does nothing.
         MenuStatus= 0;
-        isChang = true;
+        isChang = false;
         popUpShow = false;
 		// node refrence
 	        

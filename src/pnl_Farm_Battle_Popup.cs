@@ -1,5 +1,4 @@
 using System;
-using System.Timers;
 using UnityEngine;
 using System.Collections.Generic;
 using Manager;
@@ -25,7 +24,6 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
 
     private bool showbutton;
 
-    private Timer t;
     private string txt;
     void OnEnable()
     {
@@ -34,8 +32,7 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
 
     void OnDisable()
     {
-        // Throws if the object is disabled before Start has created the timer.
-        t.Elapsed -= OneSecTimeRemain;
+        CancelInvoke("OneSecTimeRemain");
     }
 
 	void Start ()
@@ -53,12 +50,6 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
 	    charGo = new List<GameObject>();
 
         l_text = (UILabel)transform.FindChild("Label").GetComponent("UILabel");
-
-        // A System.Timers timer, ticking every 1000 ms with AutoReset.
-        t = new Timer();
-        t.Elapsed += OneSecTimeRemain;
-        t.AutoReset = true;
-        t.Interval = 1000;
 
 	}
     public void ShowAllChars(int dp)
@@ -109,6 +100,7 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
         {
             // Code 33 accepts the battle and 22 declines it.
             ServerInit.photonServer.FarmRequestAnsver(33);
+            CancelInvoke("OneSecTimeRemain");
             // The panel is hidden by moving it off-screen, not by deactivating it.
             transform.localPosition = new Vector3(-20000, 0, 0);
             pnl_LeftMenu.start_farm_battle = true;
@@ -117,6 +109,7 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
         if (target == b_Cancel)
         {
             ServerInit.photonServer.FarmRequestAnsver(22);
+            CancelInvoke("OneSecTimeRemain");
             transform.localPosition = new Vector3(-20000, 0, 0);
             return;
         }
@@ -134,7 +127,9 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
 
 
         time_sec = 60;
-        t.Start();
+        // One tick a second on the game loop; a new request starts the count again.
+        CancelInvoke("OneSecTimeRemain");
+        InvokeRepeating("OneSecTimeRemain", 1f, 1f);
         SoundManager.PlaySound("Sniper_Rifle");
         ShowAllChars(dp);
         // Sets the level range that the character buttons check against.
@@ -142,10 +137,10 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on the timer's thread, not Unity's main thread. At zero it declines and hides the popup
-    /// whatever the selection count, since both branches do the same thing.
+    /// At zero it declines and hides the popup whatever the selection count, since both branches
+    /// do the same thing.
     /// </summary>
-    void OneSecTimeRemain(object sender, ElapsedEventArgs e)
+    void OneSecTimeRemain()
     {
         time_sec--;
         string zam = txt.Replace("%COUNT%", PlayerManager._PlayerData.selectedChars.Count.ToString());
@@ -155,15 +150,15 @@ public class pnl_Farm_Battle_Popup : MonoBehaviour
         {
             ServerInit.photonServer.FarmRequestAnsver(22);
             transform.localPosition = new Vector3(-20000, 0, 0);
-            t.Stop();
-            MainInterfase.ShowServerMsg2("global.battle_farm_no_time");
+            CancelInvoke("OneSecTimeRemain");
+            InterfaseManager.ShowServerMsg2("global.battle_farm_no_time");
         }
         else if (time_sec == 0 && PlayerManager._PlayerData.selectedChars.Count != 3)
         {
             ServerInit.photonServer.FarmRequestAnsver(22);
             transform.localPosition = new Vector3(-20000, 0, 0);
-            t.Stop();
-            MainInterfase.ShowServerMsg2("global.battle_farm_no_time");
+            CancelInvoke("OneSecTimeRemain");
+            InterfaseManager.ShowServerMsg2("global.battle_farm_no_time");
         }
     }
 }

@@ -179,8 +179,7 @@ public class pnl_MinusWSkill : MonoBehaviour
         // w_hand.
         arr = new float[] { 1, chr.ch_w_skils.w_hand, chr.ch_w_skils.w_light, chr.ch_w_skils.w_automatic, chr.ch_w_skils.w_sniper, chr.ch_w_skils.w_throwing, chr.ch_w_skils.w_heavy, chr.ch_w_skils.w_shotgun };
         // Mode 2 needs at least 10 gold and a skill above 10; otherwise mode 5 for too little
-        // gold, or mode 6 for a skill below 10. A skill exactly 10 with enough gold matches
-        // neither branch and opens nothing.
+        // gold, or mode 6 for a skill at 10 or below.
         if (PlayerManager._PlayerData.gold >= 10 && arr[button] > 10)
         {
             t_pop_up.GetComponent<pnl_Skills_Work_PopUp>().Init(2, button, charId);
@@ -191,7 +190,7 @@ public class pnl_MinusWSkill : MonoBehaviour
             {
                 t_pop_up.GetComponent<pnl_Skills_Work_PopUp>().Init(5, button, charId);
             }
-            else if (arr[button] < 10)
+            else if (arr[button] <= 10)
             {
                 t_pop_up.GetComponent<pnl_Skills_Work_PopUp>().Init(6, button, charId);
             }

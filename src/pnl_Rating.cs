@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Models;
-using Manager;
-using MySql.Data.MySqlClient;
 
 /// <summary>
 /// Rating screen (menu status 6). Shows one page of ten rows of a rating type (an index into
@@ -149,26 +147,11 @@ public class pnl_Rating : MonoBehaviour
 	void ShowMyPlace()
 	{
 		mdl_Raiting my = null;
-		try { my = SQLManagers.GetMyRaiting(cur_type, GetMyID()); }
+		try { my = SQLManagers.GetMyRaiting(cur_type, ServerInit.photonServer.playerID); }
 		catch (Exception w) { Debug.Log(w); }
 
 		if (my != null) SetRow(t_my_place, my.position.ToString(), my.name, my.value.ToString());
 		else SetRow(t_my_place, "-", string.Empty, "-");
-	}
-
-	/// <summary>
-	/// The client does not know its database id; it is looked up by name, as the player search does.
-	/// </summary>
-	static int GetMyID()
-	{
-		using (MySqlConnection myConnection = new MySqlConnection(SQLManagers.Connect))
-		{
-			MySqlCommand myCommand = new MySqlCommand("select ID from Users where user_name=@name", myConnection);
-			myCommand.Parameters.AddWithValue("@name", PlayerManager._PlayerData.name);
-			myConnection.Open();
-			object id = myCommand.ExecuteScalar();
-			return id == null ? -1 : Convert.ToInt32(id);
-		}
 	}
 
 	static void SetRow(Transform row, string position, string name, string value)

@@ -51,11 +51,11 @@ public class pnl_Shop_Models : MonoBehaviour
 	/// </summary>
 	public void ShowWeaponUpdate(string name, int wId, int curentCheckUpgrade)
 	{
-		Models.mdl_Item item = ItemManager.GetItem(wId);
 		foreach (GameObject g in weaponList)
 		{
 			if (name == g.name)
 			{
+				Models.mdl_Item item = ItemManager.GetItem(wId);
 				g.renderer.enabled = true;
 				if (item.type == "armor_head" || item.type == "armor_body" || item.type == "armor_legs")
 				{

@@ -69,6 +69,7 @@ namespace Manager
 			_OfflinePlayers = new Dictionary<string, mdl_Player_On_server>();
 			
 			_PlayerData = new mdl_Player();
+			_PlayerFarm = new mdl_Farm();
 			
 			// Minimum rank points for each rank level. It must stay ascending and have the same
 			// length as rankNameList, because GetRankLvl's result is used directly as an index
@@ -1333,6 +1334,7 @@ namespace Manager
 			
 			if(PlayerDataLoad != null)
 				PlayerDataLoad(_PlayerData,null);
+			ServerInit.photonServer.GetFarmData();
 		}//End BuyFarm
 		
 		/// <summary>

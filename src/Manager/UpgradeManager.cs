@@ -102,22 +102,21 @@ namespace Manager
 			string c = Localizer.GetText("upgrade.upgrade_chance");
 			string[] color_element = c.Split(',');
 			// Thresholds are checked from highest to lowest, so the first bound that is exceeded
-			// picks the colour. The sum tested here contains g_chance twice. For example, with
-			// g_chance 30 and a bonus of 10, the shown value is 40 and the tested value is 70,
-			// which gives the second colour.
-			if(( g_chance+up_chnce) > 72)
+			// picks the colour. For example, with g_chance 30 and a bonus of 10, the shown and
+			// tested value is 40, which gives the third colour.
+			if(up_chnce > 72)
 			{
 				return "[1ec822]" + up_chnce + "%[-]";
 			}
-			else if((g_chance+up_chnce) > 55)
+			else if(up_chnce > 55)
 			{
 				return "[a7f804]" + up_chnce + "%[-]";
 			}
-			else if((g_chance+up_chnce) > 31)
+			else if(up_chnce > 31)
 			{
 				return "[aa8404]" + up_chnce + "%[-]";
 			}
-			else if((g_chance+up_chnce) > 1)
+			else if(up_chnce > 1)
 			{
 				return "[f67472]" + up_chnce + "%[-]";
 			}

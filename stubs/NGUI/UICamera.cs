@@ -63,9 +63,11 @@ public class UICamera : MonoBehaviour
 		Hover(over);
 	}
 
-	/// <summary>A click, as NGUI gives it: OnHover(true), OnPress(true), OnSelect(true), OnPress(false), OnClick.</summary>
+	/// <summary>A click, as NGUI gives it: OnHover(true), OnPress(true), OnSelect(true), OnPress(false), OnClick.
+	/// NGUI's ray does not hit a switched-off collider, so such an object gets nothing.</summary>
 	static public void Click (GameObject go)
 	{
+		foreach (Collider c in go.GetComponents<Collider>()) if (!c.enabled) return;
 		Press(go);
 		Release(go, go);
 	}

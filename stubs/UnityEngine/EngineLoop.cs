@@ -1,8 +1,9 @@
 // Part of the UnityEngine stand-in: the engine's frame loop, which Unity runs and this host drives.
 // Each Frame() advances game time by one fixed step and calls, in Unity's order: Start (before a script's
-// first Update), Update, due Invokes, resumed coroutines, LateUpdate, end-of-frame coroutines, then the
-// delayed Destroys and a pending LoadLevel. Lifecycle methods and messages are found by name, private
-// ones too, as Unity does. An exception in a script is printed and the loop goes on, as in Unity.
+// first Update), the physics step's contact messages (Contacts), Update, due Invokes, resumed coroutines,
+// LateUpdate, end-of-frame coroutines, then the delayed Destroys and a pending LoadLevel. Lifecycle methods
+// and messages are found by name, private ones too, as Unity does. An exception in a script is printed and
+// the loop goes on, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -153,6 +154,7 @@ namespace UnityEngine
 				foreach (Behaviour b in behaviours.ToArray())
 					if (b.Runs && !b.started) { b.started = any = true; CallLifecycle(b, "Start"); }
 			}
+			Contacts.Step();
 			Behaviour[] now = behaviours.ToArray();
 			foreach (Behaviour b in now)
 				if (b.Runs && b.started) CallLifecycle(b, "Update");
