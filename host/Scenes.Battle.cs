@@ -1,7 +1,7 @@
 // The battle part of the scene list: the battle menu's buttons in the lobby; on a battle map (and the
 // training zone) the spawn markers and camera rig the map scripts look for, and the prefabs they load
 // (Resources gives blank ones): the fighter Pref/Player3, the grid cell Pref/CellModel, the drop box;
-// in the training zone the training targets.
+// the HUD's panels the scene holds; in the training zone the training targets.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,6 +34,15 @@ public static partial class Scenes
 		at("UIRoot/MainInterfase/Awards/AwardsPercent").AddComponent<pnl_Awards_Percent>();
 		at("UIRoot/MainInterfase/OffMenu").AddComponent<pnl_Menu_Btl>();
 		for (int i = 1; i <= 4; i++) at("UIRoot/MainInterfase/CharPanel/b_t" + i).AddComponent<ButtonWork2>();
+		// The in-battle inventory grid: a medkit dropped on it heals (pnl_Item_InBattle reads the tag).
+		GameObject inv = at("UIRoot/MainInterfase/Inventar/InventarPnl/inventarGrid");
+		inv.tag = "inventory";
+		inv.AddComponent<BoxCollider>();
+		// Tips for new players while walking is blocked, the help overlay (b_help), the minimap with a
+		// marker (a blank prefab) for each fighter.
+		at("UIRoot/MainInterfase/Tips").AddComponent<pnl_Tips>();
+		at("UIRoot/MainInterfase/HelpTutorial").AddComponent<pnl_Help_Tutorial>();
+		at("UIRoot/MainInterfase/MiniMap").AddComponent<battle_map>().mapPly = Resources.Load<GameObject>("Pref/MiniMapPlayer");
 		Prefabs();
 		if (scene != "TrenningZone") return;
 		// The training targets: tagged, on a cell (its contact gives the target its cellID), listed in

@@ -28,7 +28,7 @@ public static partial class Scenes
 			IM + "FrendPopUp:pnl_Friend_Pop_UP", IM + "Web:pnl_Web_Pay", IM + "HelpTopic:pnl_Help", IM + "FarmBattlePopup:pnl_Farm_Battle_Popup",
 			IM + "BinusCode:pnl_Bonus_Code", IM + "MailSystem:pnl_Mail_Menu" } },
 		{ "FarmMap", new[] { "UIRoot/FarmInterfase:FarmInterfase" } },
-		{ "battle", new[] { "world", "UIRoot/MainInterfase:MainInterfase", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main" } },
+		{ "battle", new[] { "world", "MapManager:MapManager_v2,ControlManager", "TORDATEC:TORDATEC_Main", "UIRoot/MainInterfase:MainInterfase" } },
 	};
 
 	public static void Install()

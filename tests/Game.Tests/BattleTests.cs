@@ -23,7 +23,7 @@ public class BattleTests
 	static string Activity(string json) { return "event ACTIVITY 1=i:15 2=s:" + json; }
 
 	/// <summary>In the lobby with Alpha chosen, the battle found and the room loaded, weapons in hand.</summary>
-	static void ToBattle(string room = null, string map = "Map_1")
+	static void ToBattle(string room = null, string map = "Map_30_30")
 	{
 		Game.ToLobby();
 		Game.Do("click UIRoot/InterfaseManager/Left_Menu/Buttons/B_Battle", "wait 0.2",
@@ -57,7 +57,7 @@ public class BattleTests
 	public void TheRoomAnswerPlacesTheFightersOnTheGrid()
 	{
 		ToBattle();
-		Assert.Equal("Map_1", Application.loadedLevelName);
+		Assert.Equal("Map_30_30", Application.loadedLevelName);
 		Assert.Equal(new object[] { 1, 2 }, Game.Sent(ClientServerOprCode.ZAGRUZKA_COMPLITE_IN_ROOM).Select(o => o.Parameters[1]).ToArray());
 		Assert.Equal(new[] { 33, 34, 35, 127 }, MapManager_v2.objList.Values.Select(g => g.GetComponent<playerMove>().cellID).ToArray());
 		Assert.Equal(new[] { "Player", "Player", "Friends", "Enemy" }, MapManager_v2.objList.Values.Select(g => g.tag).ToArray());
@@ -267,5 +267,68 @@ public class BattleTests
 		Game.Do("click " + MI + "b_settings", "click " + MI + "OffMenu/B_Exit");
 		Assert.Equal(2, Game.Sent(ClientServerOprCode.END_TRENING).Count);
 		Assert.Empty(Game.Sent(ClientServerOprCode.EXIT_BATTLE));
+	}
+
+	[Fact]
+	public void TheSniperSpotsTheEnemiesNearACell()
+	{
+		ToBattle();
+		PlayerManager._PlayerData.allPlayerItems.Single(i => i.location == "0,left").id = 121;
+		Game.Do("event CHAR_WEAPON_CHANGE 1=s:M24 2=i:0 3=s:0,0,0,0,0,0 4=b:false", "reply 51 1=i:0 2=i:21", "wait 0.1", "click " + MI + "b_special_move");
+		Assert.True(ControlManager.isSpecial);
+		Game.Do("tap world/MapCell(126)*");
+		mdl_activity sent = new mdl_activity((DRADELOR.JSON.JSONObject)new DRADELOR.JSON.JSONParser((string)Sent(ClientEvenOprCode.ACTIVITY).Single().Parameters[1]).getValue());
+		Assert.Equal(new object[] { "show", 0, 126 }, new object[] { sent.activ, sent.cell, sent.client });
+		Assert.Equal(new List<int> { 3 }, sent.patch);
+		Assert.False(ControlManager.isSpecial);
+		Game.Do(Activity("{\"activ\":\"show\",\"cell\":0,\"client\":126,\"sound\":\"Sniper_Rifle\",\"target\":\"p\",\"patch\":[3]}"), "wait 0.5");
+		Assert.True(Fighter(3).GetComponent<PlayerView>().isShowNow);
+		Assert.Single(Game.Sent(32));
+	}
+
+	[Theory]
+	[InlineData(70, 100)]
+	[InlineData(95, 110)]
+	[InlineData(110, 110)]
+	public void AMedkitDroppedOnTheInventorySendsMedicalAndTheEventHeals(int life, int healed)
+	{
+		ToBattle(Room.Replace("\"curentLife\":110", "\"curentLife\":" + life));
+		Game.Do("reply 51 1=i:0 2=i:21", "wait 0.1", "click " + MI + "b_give", "wait 0.1",
+			"drag " + MI + "Inventar/InventarPnl/inventarGrid/ItemOnBattle(Clone)#2 " + MI + "Inventar/InventarPnl/inventarGrid", "click " + MI + "Inventar/b_Close");
+		Assert.Equal(life < 110 ? new object[] { 401 } : new object[0], Game.Sent(ClientServerOprCode.MEDICAL).Select(o => o.Parameters[1]).ToArray());
+		Game.Do("event MEDICAL 1=i:18 2=i:30 3=i:0 4=i:401", "wait 0.1");
+		Assert.Equal(healed + " / 110", Game.Label(MI + "CharPanel/b_t1/lifeText"));
+		Assert.Equal(18, Move(0).newMoves);
+	}
+
+	[Fact]
+	public void TipsHelpAndTheMinimapFollowTheBattle()
+	{
+		ToBattle();
+		Game.Do("wait 0.1");
+		UITexture help = Game.Find(MI + "HelpTutorial").GetComponent<UITexture>();
+		Assert.Equal(1f, help.color.a);
+		Assert.Equal(0f, Game.Find(MI + "Tips").transform.localPosition.x);
+		Game.Do("reply 51 1=i:0 2=i:21", "wait 0.1", "tap world/MapCell(30)*", "wait 0.1");
+		Assert.Equal(0f, help.color.a);
+		Assert.NotEqual(0f, Game.Find(MI + "Tips").transform.localPosition.x);
+		Game.Do("click " + MI + "b_help", "wait 0.1");
+		Assert.Equal(1f, help.color.a);
+		Assert.Equal(new[] { new Vector2(5, 15), new Vector2(20, 35) }, new[] { 1, 4 }.Select(i =>
+			(Vector2)Game.Find(MI + "MiniMap/MiniMapPlayer(Clone)#" + i).transform.localPosition).ToArray());
+		Assert.Equal(new[] { Color.green, Color.red }, new[] { 1, 4 }.Select(i => Game.Find(MI + "MiniMap/MiniMapPlayer(Clone)#" + i).GetComponent<UISprite>().color).ToArray());
+	}
+
+	/// <summary>Entering, a fighter's move points are its moves and moves skill less the overload of its load (45 here).</summary>
+	[Theory]
+	[InlineData(100, 21)]
+	[InlineData(80, 18)]
+	[InlineData(60, 15)]
+	[InlineData(49, 12)]
+	public void MovePointsOnEnteringLoseTheOverload(int capacity, int moves)
+	{
+		ToBattle(Room.Replace("\"ch_sk_capacity\":100,\"playerTeam\":1,\"cell_position\":33", "\"ch_sk_capacity\":" + capacity + ",\"playerTeam\":1,\"cell_position\":33"));
+		Assert.Equal(moves, Move(0).newMoves);
+		Assert.Equal(moves + "/21", Game.Label(MI + "CharPanel/b_t1/points"));
 	}
 }
