@@ -1,22 +1,10 @@
-// Stand-in for UnityEngine.AudioClip, AudioSource, Animation, Animator, Light, Rigidbody, Terrain and TextAsset
+// Stand-in for UnityEngine.AudioClip, Animator, Rigidbody, Terrain and TextAsset
 // (Unity engine): data holders that play, animate and simulate nothing. Animator keeps the parameters set on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class AudioClip : Object
-	{
-	}
-
-	public class AudioSource : Behaviour
-	{
-	}
-
-	public class Animation : Behaviour
-	{
-	}
-
-	public class Light : Behaviour
 	{
 	}
 
@@ -44,7 +32,5 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
 	}
 }

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static readonly string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 		static int level = 3;
 
-		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = index < 0 ? 0 : index >= names.Length ? names.Length - 1 : index; }
 	}
 }
