@@ -1,9 +1,9 @@
 // Part of the UnityEngine stand-in: the engine's frame loop, which Unity runs and this host drives.
 // Each Frame() advances game time by one fixed step and calls, in Unity's order: Start (before a script's
 // first Update), the physics step's contact messages (Contacts), Update, due Invokes, resumed coroutines,
-// LateUpdate, end-of-frame coroutines, then the delayed Destroys and a pending LoadLevel. Lifecycle methods
-// and messages are found by name, private ones too, as Unity does. An exception in a script is printed and
-// the loop goes on, as in Unity.
+// LateUpdate, OnGUI (Event.current is the frame's KeyDown from Input, else Layout), end-of-frame coroutines,
+// then the delayed Destroys and a pending LoadLevel. Lifecycle methods and messages are found by name, private
+// ones too, as Unity does. An exception in a script is printed and the loop goes on, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -169,6 +169,8 @@ namespace UnityEngine
 			StepRoutines(false);
 			foreach (Behaviour b in now)
 				if (b.Runs && b.started) CallLifecycle(b, "LateUpdate");
+			foreach (Behaviour b in now)
+				if (b.Runs && b.started) CallLifecycle(b, "OnGUI");
 			StepRoutines(true);
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
 				if (d.Value <= Time.time) { destroys.Remove(d); d.Key.DestroyNow(); }

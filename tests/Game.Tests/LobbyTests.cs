@@ -171,6 +171,15 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void EnterInTheChatInputSendsTheMessage()
+	{
+		Game.ToLobby();
+		Game.Do("type " + IM + "Chat/Input hello all", "key Return");
+		Assert.Contains("\"msg\":\"hello all\"", (string)Game.Sent(ClientServerOprCode.CHAT_MSG)[1].Parameters[2]);
+		Assert.Equal("", Game.Find(IM + "Chat/Input").GetComponent<UIInput>().text);
+	}
+
+	[Fact]
 	public void MailShowsAllAndNewMailAndMarksRead()
 	{
 		Game.ToLobby();
