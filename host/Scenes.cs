@@ -59,6 +59,8 @@ public static partial class Scenes
 		}
 		if (scene == "server_set_check")
 			Root("pnl_No_Validator", roots).GetComponent<pnl_No_Validator>().t_s_list = Root("pnl_Server_List", roots).transform;
+		if (scene == "menu")
+			At("Menu/PassCheckbox", roots).AddComponent<UICheckbox>().startsChecked = false;
 		Func<string, GameObject> at = p => At(p, roots);
 		Lobby(scene, at);
 		Shop(scene, at);

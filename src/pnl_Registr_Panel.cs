@@ -58,6 +58,7 @@ public class pnl_Registr_Panel : MonoBehaviour {
 					PlayerPrefs.SetString("last_email",i_email.text);
 					p_last_email = i_email.text;
 					p_last_pass = i_pass.text;
+					pnl_Menu.p_last_pass = i_pass.text;
 		            pnl_Wait_Panel.st_show = 4;
 				}
 				else

@@ -105,4 +105,29 @@ public class StartTests
 		Assert.Equal("secret", login[1].Parameters[2]);
 		Assert.Equal("Conected", ServerInit.photonServer.Status);
 	}
+
+	[Fact]
+	public void ALostConnectionAfterARegistrationLogsInWithTheNewPassword()
+	{
+		Game.ToMenu();
+		Game.Do("click Menu/b_Registr", "type Menu/RegistrPanel/Input_Name newbie", "type Menu/RegistrPanel/Input_Email ann@mail.com",
+			"type Menu/RegistrPanel/Input_Pass pass123", "type Menu/RegistrPanel/Input_Pass_2 pass123", "click Menu/RegistrPanel/b_Reg",
+			"reply REGISTR 1=i:4077 2=i:0", "wait 0.5");
+		ServerInit.photonServer.Disconnect();
+		Game.Do("wait 5");
+		Assert.Equal("pass123", Game.Sent(ClientServerOprCode.LOGIN)[0].Parameters[2]);
+	}
+
+	[Theory]
+	[InlineData(false, "")]
+	[InlineData(true, "secret")]
+	public void RememberPasswordKeepsThePasswordAfterLogOut(bool remember, string kept)
+	{
+		Game.ToMenu();
+		if (remember) Game.Do("click Menu/PassCheckbox");
+		Game.Do("type Menu/Input tester", "type Menu/Input2 secret", "click Menu/b_Login", "reply LOGIN 1=i:7 2=i:0 3=i:1", "wait 0.5",
+			"click UIRoot/InterfaseManager/B_UPDown", "click UIRoot/InterfaseManager/OffMenu/B_Acaunt_Set", "wait 0.5");
+		Assert.Equal(kept, Game.Find("Menu/Input2").GetComponent<UIInput>().text);
+		Assert.Equal(remember, Game.Find("Menu/PassCheckbox").GetComponent<UICheckbox>().isChecked);
+	}
 }
