@@ -26,17 +26,18 @@ public static class Host
 	public static void Execute(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Trim().Substring(w[0].Length).Trim();
 		switch (w[0])
 		{
 		case "wait": EngineLoop.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-		case "click": UICamera.Click(Find(w[1])); EngineLoop.Frame(); break;
+		case "click": UICamera.Click(Find(rest)); EngineLoop.Frame(); break;
 		case "type": UICamera.Type(Find(w[1]), line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim()); EngineLoop.Frame(); break;
 		case "key": Input.SetKeyForFrame((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); EngineLoop.Frame(); break;
-		case "tap": Tap(Find(w[1])); break;
+		case "tap": Tap(Find(rest)); break;
 		case "drag": Drag(Find(w[1]), Find(w[2])); break;
 		case "reply": PhotonPeer.QueueResponse(new OperationResponse { OperationCode = Code("ClientServerOprCode", w[1]), Parameters = Parameters(w) }); EngineLoop.Frame(); break;
 		case "event": PhotonPeer.QueueEvent(new EventData { Code = Code("ClientEvenOprCode", w[1]), Parameters = Parameters(w) }); EngineLoop.Frame(); break;
-		case "show": Show(Find(w[1]).transform, ""); break;
+		case "show": Show(Find(rest).transform, ""); break;
 		case "quit": Quit = true; break;
 		default: throw new ArgumentException("unknown command " + w[0]);
 		}
@@ -144,6 +145,7 @@ public static class Host
 			if (c is UISprite sp) s.Append(" sprite=" + sp.spriteName);
 			if (c is UICheckbox cb) s.Append(" checked=" + cb.isChecked);
 			if (c is UISlider sl) s.Append(" value=" + sl.sliderValue);
+			if (c is UIPopupList pl) s.Append(" selection=" + pl.selection);
 			s.Append("]");
 		}
 		Console.WriteLine(s);

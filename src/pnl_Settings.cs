@@ -281,7 +281,8 @@ public class pnl_Settings : MonoBehaviour
 
 	public bool GetGraphicChang()
 	{
-		return false;
+		// Against the snapshot that Show took on open.
+		return SettingManager.temp_quality != SettingManager.Curent_Quality || SettingManager.temp_resolution != SettingManager.Curent_Resolution;
 	}
 
 

@@ -200,6 +200,11 @@ public class LobbyTests
 		Game.Do("click " + IM + "Left_Menu/Buttons/B_Settings", "click " + IM + "Settings/musik_Checkbox", "wait 0.1", "click " + IM + "Settings/B_Apply");
 		Assert.Equal(0f, SettingManager.Curent_Music_Voll);
 		Assert.Equal(-10000f, X("Settings"));
+		Assert.Equal(-10000f, X("PushMsg"));
+		Game.Do("click " + IM + "Left_Menu/Buttons/B_Settings", "click " + IM + "Settings/Popup_Graphics", "click " + IM + "Settings/Drop-down List/Good",
+			"click " + IM + "Settings/B_Apply");
+		Assert.Equal(3, SettingManager.Curent_Quality);
+		Assert.Equal(Utilit.Localizer.GetText("global.setting_alert"), Game.Label(IM + "PushMsg/Label"));
 		Game.Do("click " + IM + "Left_Menu/Buttons/B_Settings", "click " + IM + "Settings/chat_Checkbox", "click " + IM + "Settings/B_Revert");
 		Assert.Equal(1, SettingManager.Curent_Batle_Chat);
 		Assert.True(Game.Find(IM + "Settings/chat_Checkbox").GetComponent<UICheckbox>().isChecked);
