@@ -21,6 +21,9 @@ public static partial class Scenes
 			return;
 		}
 		if (list.ContainsKey(scene)) return;
+		// The grid's size, set per map scene in the editor: a map's name is Map_W_H.
+		string[] wh = scene.Split('_');
+		if (wh[0] == "Map") at("TORDATEC").GetComponent<TORDATEC.TORDATEC_Main>().Map = new[] { int.Parse(wh[1]), int.Parse(wh[2]) };
 		// Spawn markers (used by fighters with no cell yet): red in one corner, blue in the other.
 		for (int i = 0; i < 4; i++)
 		{
@@ -38,6 +41,11 @@ public static partial class Scenes
 		GameObject inv = at("UIRoot/MainInterfase/Inventar/InventarPnl/inventarGrid");
 		inv.tag = "inventory";
 		inv.AddComponent<BoxCollider>();
+		// The opened drop's grid: items dropped on it, or taken from it, go through the count panel.
+		GameObject drop = at("UIRoot/MainInterfase/Drop/outGrid");
+		drop.tag = "out";
+		drop.AddComponent<BoxCollider>();
+		at("UIRoot/MainInterfase/ItemCount").AddComponent<pnl_Item_Count_In_Btl>();
 		// Tips for new players while walking is blocked, the help overlay (b_help), the minimap with a
 		// marker (a blank prefab) for each fighter.
 		at("UIRoot/MainInterfase/Tips").AddComponent<pnl_Tips>();

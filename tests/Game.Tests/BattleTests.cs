@@ -331,4 +331,27 @@ public class BattleTests
 		Assert.Equal(moves, Move(0).newMoves);
 		Assert.Equal(moves + "/21", Game.Label(MI + "CharPanel/b_t1/points"));
 	}
+
+	[Fact]
+	public void TheMapsNameGivesTheGridItsSize()
+	{
+		ToBattle(map: "Map_26_26");
+		Assert.Equal(676, TORDATEC_Main.map_generator.l_map.Count);
+		Assert.Equal(new Vector3(25, 0, 25), TORDATEC_Main.map_generator.l_map[675].GO.transform.position);
+		Assert.Equal(new Vector3(1, 0, 7), Fighter(0).transform.position);
+	}
+
+	[Fact]
+	public void AmmunitionTakenFromADropGoesIntoTheBackpackByTheCount()
+	{
+		ToBattle();
+		Game.Do("reply 51 1=i:0 2=i:21", "event DROP 1=i:20 2=i:2 3=s:{\"allPlayerItems\":[{\"id\":202,\"amount\":25,\"location\":\"2,inventory\"}]} 4=i:7",
+			"wait 0.5", "tap Drop(Clone)", "drag " + MI + "Drop/outGrid/ItemOnBattle(Clone) " + MI + "Inventar/InventarPnl/inventarGrid",
+			"click " + MI + "ItemCount/B_Pluse_h1", "click " + MI + "ItemCount/B_Pluse_h1", "click " + MI + "ItemCount/B_Pluse_h1");
+		Assert.Equal("25/25", Game.Label(MI + "ItemCount/Count"));
+		Game.Do("click " + MI + "ItemCount/B_Add1", "click " + MI + "ItemCount/B_Minus_h1", "click " + MI + "ItemCount/B_Add", "click " + MI + "Inventar/b_Close");
+		var moved = Game.Sent(ClientServerOprCode.GET_ITEM_FROM_ENEMI).Single().Parameters;
+		Assert.Contains("{\"id\":202,\"amount\":1,\"location\":\"2,inventory\"}", (string)moved[2]);
+		Assert.Contains("{\"id\":202,\"amount\":54,\"location\":\"0,inventory\"}", (string)moved[3]);
+	}
 }
