@@ -1,38 +1,24 @@
 // Stand-in for the highlighting plug-in (HighlightableObject, HighlightingController). Nothing is drawn:
-// each call keeps the highlight state it asks for, so it can be read back.
+// the calls the game makes do nothing.
 using UnityEngine;
 
 public class HighlightableObject : MonoBehaviour
 {
-	// On(color): the plug-in shows it for the frame it is called in; here it holds the last call.
-	public bool isOn;
-	public Color onColor;
-	public bool isConstant;
-	public Color constantColor;
-	public bool isOccluder;
-	public int materialsReinitCount;
-
 	public void On(Color color)
 	{
-		isOn = true;
-		onColor = color;
 	}
 
 	public void ConstantOnImmediate(Color color)
 	{
-		isConstant = true;
-		constantColor = color;
 	}
 
 	public void OccluderOn()
 	{
-		isOccluder = true;
 	}
 
 	// The plug-in rereads the renderers' materials after they change; there are none to read here.
 	public void ReinitMaterials()
 	{
-		materialsReinitCount++;
 	}
 }
 

@@ -3,10 +3,7 @@ using UnityEngine;
 
 static public class NGUITools
 {
-	static public float soundVolume = 1f;
-
 	static public void PlaySound (AudioClip clip) { PlaySound(clip, 1f, 1f); }
-	static public void PlaySound (AudioClip clip, float volume) { PlaySound(clip, volume, 1f); }
 	static public void PlaySound (AudioClip clip, float volume, float pitch) { }
 
 	/// <summary>A random whole number from min to max, both included.</summary>

@@ -18,11 +18,6 @@ public class UIInput : MonoBehaviour
 
 	/// <summary>The text shown while the input is empty and has no focus.</summary>
 	public string mDefaultText { get { if (mDoInit) Init(); return mDefault; } }
-	public string defaultText
-	{
-		get { return mDefaultText; }
-		set { if (label.text == mDefault) label.text = value; mDefault = value; }
-	}
 
 	public string text
 	{

@@ -7,8 +7,6 @@ using UnityEngine;
 
 public class UIPopupList : MonoBehaviour
 {
-	static public UIPopupList current;
-
 	public UILabel textLabel;
 	public List<string> items = new List<string>();
 	public GameObject eventReceiver;
@@ -16,8 +14,6 @@ public class UIPopupList : MonoBehaviour
 
 	string mSelectedItem;
 	GameObject mChild;
-
-	public bool isOpen { get { return mChild != null; } }
 
 	public string selection
 	{
@@ -27,10 +23,8 @@ public class UIPopupList : MonoBehaviour
 			if (mSelectedItem == value) return;
 			mSelectedItem = value;
 			if (textLabel != null) textLabel.text = value;
-			current = this;
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 				eventReceiver.SendMessage(functionName, mSelectedItem, SendMessageOptions.DontRequireReceiver);
-			current = null;
 		}
 	}
 

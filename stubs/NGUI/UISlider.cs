@@ -7,8 +7,6 @@ public class UISlider : MonoBehaviour
 {
 	public delegate void OnValueChange (float val);
 
-	static public UISlider current;
-
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
 	public OnValueChange onValueChange;
@@ -34,11 +32,9 @@ public class UISlider : MonoBehaviour
 		rawValue = val;
 		float next = sliderValue;
 		if (!force && prev == next) return;
-		current = this;
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			eventReceiver.SendMessage(functionName, next, SendMessageOptions.DontRequireReceiver);
 		if (onValueChange != null) onValueChange(next);
-		current = null;
 	}
 }
 

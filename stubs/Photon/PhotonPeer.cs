@@ -30,8 +30,6 @@ namespace ExitGames.Client.Photon
 	public class OperationResponse
 	{
 		public byte OperationCode;
-		public short ReturnCode;
-		public string DebugMessage;
 		public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
 
 		public object this[byte key] {
@@ -55,12 +53,11 @@ namespace ExitGames.Client.Photon
 		public override string ToString() { return "event " + Code + " " + PhotonPeer.Format(Parameters); }
 	}
 
-	/// <summary>One operation the client sent: its code, a copy of its parameters, and whether it was reliable.</summary>
+	/// <summary>One operation the client sent: its code and a copy of its parameters.</summary>
 	public class SentOperation
 	{
 		public byte Code;
 		public Dictionary<byte, object> Parameters;
-		public bool Reliable;
 
 		public override string ToString() { return "op " + Code + " " + PhotonPeer.Format(Parameters); }
 	}
@@ -138,7 +135,6 @@ namespace ExitGames.Client.Photon
 			SentOperation op = new SentOperation();
 			op.Code = customOpCode;
 			op.Parameters = customOpParameters == null ? new Dictionary<byte, object>() : new Dictionary<byte, object>(customOpParameters);
-			op.Reliable = sendReliable;
 			if (!connected) {
 				Console.WriteLine("[photon] not connected, dropped " + op);
 				listener.DebugReturn(DebugLevel.ERROR, "Cannot send op " + customOpCode + ": not connected.");

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static bool isEditor = false;
-		public static bool isPlaying = true;
 		public static bool runInBackground;
 		public static bool quitRequested { get; private set; }
 

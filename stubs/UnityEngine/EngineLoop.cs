@@ -19,8 +19,6 @@ namespace UnityEngine
 		public static string[] levels = new string[0];
 		/// <summary>Builds the named scene's root objects; set by the host.</summary>
 		public static Action<string> SceneBuilder;
-		/// <summary>Where printed lines go (Debug.Log, engine notes); Console by default.</summary>
-		public static Action<string> Log = Console.WriteLine;
 
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static int makingAsset;
@@ -34,7 +32,7 @@ namespace UnityEngine
 
 		class Invocation { public MonoBehaviour owner; public string method; public float time, rate; }
 
-		internal static void Print(string line) { Log(line); }
+		internal static void Print(string line) { Console.WriteLine(line); }
 		internal static void Report(Exception e, Object where)
 		{
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
@@ -135,10 +133,6 @@ namespace UnityEngine
 		{
 			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => i.owner == (object)owner && i.method == method);
-		}
 
 		/// <summary>One frame of the game loop.</summary>
 		public static void Frame()
@@ -215,7 +209,6 @@ namespace UnityEngine
 				if (!go.keepOnLoad) go.DestroyNow();
 			Application.loadedLevelName = name;
 			Application.loadedLevel = Array.IndexOf(levels, name);
-			Time.levelLoadTime = Time.time;
 			Print("[engine] scene " + name);
 			if (SceneBuilder != null) SceneBuilder(name);
 		}

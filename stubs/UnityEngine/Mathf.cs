@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Mathf and UnityEngine.Random (Unity engine): real float math as Unity does it
 // (Round rounds halves to even, PingPong bounces between 0 and length). Random draws from one generator with
-// a fixed seed, so runs repeat; Range(int, int) excludes max, Range(float, float) includes it.
+// a fixed seed, so runs repeat; Range(int, int) excludes max.
 using System;
 
 namespace UnityEngine
@@ -32,6 +32,5 @@ namespace UnityEngine
 		static readonly System.Random rng = new System.Random(1);
 
 		public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + (max - min) * rng.Next(0x1000001) / (float)0x1000000; }
 	}
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public bool freezeRotation;
 	}
 
-	// A flat terrain at the height of its object.
+	// A flat terrain: SampleHeight returns 0 for every point.
 	public class Terrain : Behaviour
 	{
 		public static Terrain activeTerrain { get { return Object.FindObjectOfType<Terrain>(); } }

@@ -2,8 +2,7 @@
 // engine). There is no physics world: a ray can hit one collider only, the one the host points at.
 // Host-facing:
 //   Physics.pointed        the Collider under the pointer (null: nothing). The host sets it for tap/drag.
-//   Physics.pointedCamera  the camera the host points through (null: Camera.main).
-// A ray made by Camera.ScreenPointToRay hits `pointed` when it comes from that camera; any other ray hits it
+// A ray made by Camera.ScreenPointToRay hits `pointed` when it comes from Camera.main; any other ray hits it
 // when it passes through it (within half its largest world scale of its position, in front of the origin).
 // Both need the collider enabled, its object active, its layer in the mask, and it within the distance.
 using System;
@@ -13,7 +12,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Collider pointed;
-		public static Camera pointedCamera;
 		const int DefaultRaycastLayers = ~(1 << 2);
 
 		public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray, out h, Mathf.Infinity, DefaultRaycastLayers); }
@@ -30,7 +28,7 @@ namespace UnityEngine
 			Vector3 at = ray.origin + ray.direction * t;
 			if (ray.camera != null)
 			{
-				if (ray.camera != (pointedCamera ?? Camera.main)) return false;
+				if (ray.camera != Camera.main) return false;
 				at = p;
 				t = Vector3.Distance(ray.origin, p);
 			}
@@ -58,8 +56,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct LayerMask
