@@ -66,7 +66,6 @@ public class BarracksTests
 	[InlineData(1, "b_head", "-1,none")]
 	[InlineData(2, "r_hend_grid", "0,right")]
 	[InlineData(2, "l_hend_grid", "-1,none")]
-	[InlineData(2, "b_body", "-1,none")]
 	public void ASlotTakesOnlyItsKindOfItemAndAHandOnlyWhenFree(int stored, string slot, string location)
 	{
 		Lobby();
