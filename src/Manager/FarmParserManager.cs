@@ -1,13 +1,15 @@
-// Farm config (ConfigManager.conf_Farm). <build> id is the building code the farm uses (0 main, 1/11 outer, 2/22 outer gate,
-// 3 hangar, 4 tower, 5 wall, 6 gate levels 1-2, 7 gate levels 3-4); <level> lvl N: rm_add/bm_add earned per hour at N, cost to
-// reach N from N-1, build = codes that must be built to reach N; inside_time = seconds the farm stays open after a cash-out.
-// <farm inside_time="600"><build id="1" type="1" deff="10" attack="5" max_coll="1" warehouse_g="0" warehouse_r="0" cost="1000" cost_type="0" get_lvl_char="1" get_lvl_farm="1"/><level lvl="2" rm_add="150" bm_add="2" cost="5000" build="1,11"/></farm>
 using System.Collections.Generic;
 using System.Xml;
 using Models;
 
 namespace Manager
 {
+	/// <summary>
+	/// Farm config (ConfigManager.conf_Farm). &lt;build&gt; id is the building code the farm uses (0 main, 1/11 outer, 2/22 outer gate,
+	/// 3 hangar, 4 tower, 5 wall, 6 gate levels 1-2, 7 gate levels 3-4); &lt;level&gt; lvl N: rm_add/bm_add earned per hour at N, cost to
+	/// reach N from N-1, build = codes that must be built to reach N; inside_time = seconds the farm stays open after a cash-out.
+	/// &lt;farm inside_time="600"&gt;&lt;build id="1" type="1" deff="10" attack="5" max_coll="1" warehouse_g="0" warehouse_r="0" cost="1000" cost_type="0" get_lvl_char="1" get_lvl_farm="1"/&gt;&lt;level lvl="2" rm_add="150" bm_add="2" cost="5000" build="1,11"/&gt;&lt;/farm&gt;
+	/// </summary>
 	public class FarmParserManager
 	{
 		public static Dictionary<int, mdl_Farm_Building_Const> farm_build_list;

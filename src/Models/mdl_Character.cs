@@ -56,11 +56,11 @@ namespace Models {
 			ch_sk_medication = data.getInt("ch_sk_medication");
 			ch_sk_capacity = data.getInt("ch_sk_capacity");
 			
-			ch_rank = GetInt(data, "ch_rank", 0);
-			ch_sk_available_point = GetInt(data, "ch_sk_available_point", 0);
-			isExpStop = GetInt(data, "isExpStop", 0);
-			playerTeam = GetInt(data, "playerTeam", 0);
-			cell_position = GetInt(data, "cell_position", -1);
+			ch_rank = mdl_Player.GetInt(data, "ch_rank", 0);
+			ch_sk_available_point = mdl_Player.GetInt(data, "ch_sk_available_point", 0);
+			isExpStop = mdl_Player.GetInt(data, "isExpStop", 0);
+			playerTeam = mdl_Player.GetInt(data, "playerTeam", 0);
+			cell_position = mdl_Player.GetInt(data, "cell_position", -1);
 			try{
 				_PlayerName = data.getString("_PlayerName");
 			}catch(NullReferenceException){
@@ -118,14 +118,6 @@ namespace Models {
 				arm[part + 3] = itm.up_type;
 			}
 			return string.Join(",", arm);
-		}
-		
-		private static int GetInt(JSONObject data, string key, int def){
-			try{
-				return data.getInt(key);
-			}catch(NullReferenceException){
-				return def;
-			}
 		}
 	}
 }

@@ -85,13 +85,13 @@ namespace Models {
 			curent_master_time = GetString(data, "curent_master_time");
 		}
 		
-		private static void ReadStrings(JSONArray arr, List<string> list){
+		internal static void ReadStrings(JSONArray arr, List<string> list){
 			for(int i = 0; arr != null && i < arr.getLength(); i++){
 				list.Add(arr.getString(i));
 			}
 		}
 		
-		private static int GetInt(JSONObject data, string key, int def){
+		internal static int GetInt(JSONObject data, string key, int def){
 			try{
 				return data.getInt(key);
 			}catch(NullReferenceException){

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using DRADELOR.JSON;
 
@@ -41,24 +40,24 @@ namespace Models {
 		/// </summary>
 		public mdl_Player_On_server(JSONObject data) : this(){
 			name = data.getString("name");
-			level = GetInt(data, "level");
-			player_status = GetInt(data, "player_status");
-			ReadStrings(data.getArray("friendsList"), friendsList);
-			ReadStrings(data.getArray("ignoreList"), ignorList);
-			rating_all = GetInt(data, "rating_all");
-			rating_battle = GetInt(data, "rating_battle");
-			rating_rank = GetInt(data, "rating_rank");
-			rating_farm = GetInt(data, "rating_farm");
-			farm_rating_plus = GetInt(data, "farm_rating_plus");
-			charCount = GetInt(data, "charCount");
-			game = GetInt(data, "game");
-			win = GetInt(data, "win");
-			lose = GetInt(data, "lose");
-			kill = GetInt(data, "kill");
-			death = GetInt(data, "death");
-			set_dmg = GetInt(data, "set_dmg");
-			get_dmg = GetInt(data, "get_dmg");
-			time_in_game = GetInt(data, "time_in_game");
+			level = mdl_Player.GetInt(data, "level", 0);
+			player_status = mdl_Player.GetInt(data, "player_status", 0);
+			mdl_Player.ReadStrings(data.getArray("friendsList"), friendsList);
+			mdl_Player.ReadStrings(data.getArray("ignoreList"), ignorList);
+			rating_all = mdl_Player.GetInt(data, "rating_all", 0);
+			rating_battle = mdl_Player.GetInt(data, "rating_battle", 0);
+			rating_rank = mdl_Player.GetInt(data, "rating_rank", 0);
+			rating_farm = mdl_Player.GetInt(data, "rating_farm", 0);
+			farm_rating_plus = mdl_Player.GetInt(data, "farm_rating_plus", 0);
+			charCount = mdl_Player.GetInt(data, "charCount", 0);
+			game = mdl_Player.GetInt(data, "game", 0);
+			win = mdl_Player.GetInt(data, "win", 0);
+			lose = mdl_Player.GetInt(data, "lose", 0);
+			kill = mdl_Player.GetInt(data, "kill", 0);
+			death = mdl_Player.GetInt(data, "death", 0);
+			set_dmg = mdl_Player.GetInt(data, "set_dmg", 0);
+			get_dmg = mdl_Player.GetInt(data, "get_dmg", 0);
+			time_in_game = mdl_Player.GetInt(data, "time_in_game", 0);
 		}
 		
 		/// <summary>
@@ -85,20 +84,6 @@ namespace Models {
 				death += chr.ch_statistic.death;
 				set_dmg += chr.ch_statistic.set_dmg;
 				get_dmg += chr.ch_statistic.get_dmg;
-			}
-		}
-		
-		private static void ReadStrings(JSONArray arr, List<string> list){
-			for(int i = 0; arr != null && i < arr.getLength(); i++){
-				list.Add(arr.getString(i));
-			}
-		}
-		
-		private static int GetInt(JSONObject data, string key){
-			try{
-				return data.getInt(key);
-			}catch(NullReferenceException){
-				return 0;
 			}
 		}
 	}

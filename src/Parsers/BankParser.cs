@@ -1,6 +1,3 @@
-// Bank config (ConfigManager.conf_Premium): <buy> offers paid with real money, <change> gold-to-credits
-// exchanges, <premium> packs; effect is five comma-separated bonuses: exp, credits, master, upgrade chance, rank.
-// <bank><buy id="101" name="Gold 100" type="gold" count="100" cost="99" android_id="gold_100" ios_id="gold_100"/><change id="1" name="Exchange 10" type="gold" give="10" get="1000"/><premium id="0" name="Basic" type="basic" effect="10,10,0,0,0" lvl="1" time="3" cost="50" img="premium_basic"/></bank>
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
@@ -9,6 +6,11 @@ using Models;
 
 namespace Parsers
 {
+	/// <summary>
+	/// Bank config (ConfigManager.conf_Premium): &lt;buy&gt; offers paid with real money, &lt;change&gt; gold-to-credits
+	/// exchanges, &lt;premium&gt; packs; effect is five comma-separated bonuses: exp, credits, master, upgrade chance, rank.
+	/// &lt;bank&gt;&lt;buy id="101" name="Gold 100" type="gold" count="100" cost="99" android_id="gold_100" ios_id="gold_100"/&gt;&lt;change id="1" name="Exchange 10" type="gold" give="10" get="1000"/&gt;&lt;premium id="0" name="Basic" type="basic" effect="10,10,0,0,0" lvl="1" time="3" cost="50" img="premium_basic"/&gt;&lt;/bank&gt;
+	/// </summary>
 	public class BankParser
 	{
 		public static Dictionary<int, mdl_Buy> buy_list;

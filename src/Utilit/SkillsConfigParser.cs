@@ -1,12 +1,14 @@
-// Skill config (ConfigManager.conf_Skill): one <skill> per skill name, its <level> children in order,
-// the first being level 0 (the untrained base, usually all zero):
-// <skills><skill name="life"><level add="0" coast="0" type="ingame" required="0" plus="0"/><level add="5" coast="500" type="ingame" required="2" plus="5"/></skill></skills>
-// Names the game reads: moves, visibility, life, medication, defense, capacity, fire_range, increased_dmg, accuracy.
 using System.Collections.Generic;
 using System.Xml;
 
 namespace Utilit
 {
+	/// <summary>
+	/// Skill config (ConfigManager.conf_Skill): one &lt;skill&gt; per skill name, its &lt;level&gt; children in order,
+	/// the first being level 0 (the untrained base, usually all zero):
+	/// &lt;skills&gt;&lt;skill name="life"&gt;&lt;level add="0" coast="0" type="ingame" required="0" plus="0"/&gt;&lt;level add="5" coast="500" type="ingame" required="2" plus="5"/&gt;&lt;/skill&gt;&lt;/skills&gt;
+	/// Names the game reads: moves, visibility, life, medication, defense, capacity, fire_range, increased_dmg, accuracy.
+	/// </summary>
 	public class SkillsConfigParser
 	{
 		/// <summary>
