@@ -60,7 +60,7 @@ public class AnimationConstant : MonoBehaviour
         if ((w_name == "M24") || (w_name == "Sniper Rifle") || (w_name == "SRNew")) return 9;
         if ((w_name == "Shoot Gun") || (w_name == "Shoot Gun2") || (w_name == "M16") || (w_name == "hkmp5") || (w_name == "SnipShot") || (w_name == "Crossbow"))
             return 10;
-        if ((w_name == "MLR") || (w_name == "M79")) return 10;
+        if ((w_name == "MLR") || (w_name == "M79")) return 11;
         return 0;
     }
 
