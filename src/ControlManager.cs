@@ -304,6 +304,7 @@ public class ControlManager : MonoBehaviour
                                     if (Application.loadedLevelName == "TrenningZone") { mac.target = "t"; }
                                     ServerInit.photonServer.TryMakeMove(mac.toJSON().ToString());
                                     mapManager.allEndWalk = false;
+                                    fendPoint = -1;
                                     player.GetComponent<playerMove>().button_w.status = 0;
                                 }
                                 else
