@@ -30,7 +30,7 @@ namespace DRADELOR.Events
 		public void callHandler(DRADELOR_Event evt)
 		{
 			// The dispatcher is passed as sender.
-			handler(dispatcher, evt);
+			if (handler != null) handler(dispatcher, evt);
 		}
 
 	}
