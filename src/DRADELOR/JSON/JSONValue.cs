@@ -47,7 +47,7 @@ namespace DRADELOR.JSON
             }
             if (this.value is int || this.value is float || this.value is double)
             {
-                return this.value.ToString();
+                return ((System.IFormattable)this.value).ToString(null, System.Globalization.CultureInfo.InvariantCulture);
             }
             return escapeString(this.value.ToString());
         }
