@@ -316,6 +316,7 @@ namespace DRADELOR.Structs
 	                // R keeps its place in the tree but now carries P's key and data.
 	                R.Data = P.Data;
 	                R.Key = P.Key;
+	                R.N = P.N;
 	                
 	                Balans(S);
 	                
@@ -347,6 +348,7 @@ namespace DRADELOR.Structs
 	                
 	                R.Data = P.Data;
 	                R.Key = P.Key;
+	                R.N = P.N;
 	                
 	                Balans(S);
 	                
@@ -357,6 +359,12 @@ namespace DRADELOR.Structs
 	                
 	                // Both subtrees are empty here, so R is a leaf. A leaf with no parent was the
 	                // only node, and the tree becomes empty.
+	                if( R.P == null && R != first ) 
+					{
+	                    // A chained entry has no tree links, so it is unlinked from its key's chain.
+	                    P = GetNodeList(R.Key);
+	                    return P != null ? RemoveFromList(P, R.Data, R.Key) : null;
+	                }
 	                if( R.P == null ) 
 					{
 	                    first = null;
@@ -476,7 +484,13 @@ namespace DRADELOR.Structs
 	            del = new AVLNode();
 	            del.Data = n.Data;
 	            del.Key = n.Key;
-	            RemoveNode(n);
+	            if( n.N != null )
+	            {
+	                n.Data = n.N.Data;
+	                n.N = n.N.N;
+	            }
+	            else
+	                RemoveNode(n);
 	        }
 	        
 	        return del;
@@ -551,12 +565,12 @@ namespace DRADELOR.Structs
 	    //https://en.wikipedia.org/wiki/Hash_function#cite_note-CLR-16
 	    public static float hashIndex(string s, int sizeOfHashMap) 
 		{
-			// Polynomial string hash with base 31. For example, "ab" gives 97, then 98 + 31*97 =
-			// 3105, and with size 10 the index is 5.
+			// Polynomial string hash with base 31, reduced by the size at each step. For example,
+			// "ab" gives 97, then 98 + 31*(97%10) = 315, and with size 10 the index is 5.
 			float h = 0;
 			for (int i = 0; i< s.Length ; i++) 
 			{
-				h= s[i] + 31*h;
+				h= (s[i] + 31*h) % sizeOfHashMap;
 			}
 			return (h%sizeOfHashMap);
 		}
