@@ -19,6 +19,7 @@ public class EnableDisableControl : MonoBehaviour
 	{
 		collider.enabled = true;
 		sprite.spriteName = "bt_db_check";
+		sprite.color = new Color(1f, 1f, 1f, 1f);
 		text.color = new Color(1f, 1f, 1f, 1f);
 		
 		for(int i = 0, ix = transform.GetChildCount(); i < ix; i++)
