@@ -55,9 +55,9 @@ public class ForPlayerCheck : MonoBehaviour
             // 256 is 1 << 8, so the ray only hits colliders on layer 8.
             int mask = 256;
             Ray r = new Ray(n_one, n_two - n_one);
-            // If nothing on layer 8 is hit within 8 units, the cell sprite becomes fully
+            // If nothing on layer 8 is hit before reaching the cell, the cell sprite becomes fully
             // transparent. Otherwise its alpha is 0.3.
-            if (!Physics.Raycast(r, 8f, mask))
+            if (!Physics.Raycast(r, dist, mask))
             {
                 FogPlanGenerator.shadow_cels[_i.Key].GetComponent<UISprite>().color = new Color(0, 0, 0, 0);
             }
