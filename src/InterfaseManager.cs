@@ -359,9 +359,16 @@ public class pnl_Friends : MonoBehaviour
         if (charGo.Count > 0)
         {
 
-            // Rows built here may be offline, so the first row is shown through the offline view,
-            // which needs no _OnlinePlayers entry.
-            ShowOffPlayerDate(charGo[0].GetComponent<pnl_Server_Player>().pos);
+            // Rows built here may be offline; an offline first row is shown through the offline
+            // view, which needs no _OnlinePlayers entry.
+            if (tmpOnList.Contains(charGo[0].GetComponent<pnl_Server_Player>().pos))
+            {
+                ShowPlayerDate(charGo[0].GetComponent<pnl_Server_Player>().pos.name);
+            }
+            else
+            {
+                ShowOffPlayerDate(charGo[0].GetComponent<pnl_Server_Player>().pos);
+            }
         }
         else
         {
