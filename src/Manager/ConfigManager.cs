@@ -133,9 +133,7 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 1);
             ServerInit.photonServer.GetConfig(opParam);
-            // The new version is stored before the data arrives. If the response never comes, the
-            // next start finds the versions equal and uses the older cached data.
-            Curent_Item_Version = int.Parse(configs_version_data[0]);
+            // The new version is stored in SetConfig or SetCharData once the data arrives.
         }
         else
         {
@@ -150,7 +148,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 2);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Shop_Version = int.Parse(configs_version_data[1]);
         }
         else
         {
@@ -165,7 +162,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 3);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Local_Version = int.Parse(configs_version_data[2]);
         }
         else
         {
@@ -180,7 +176,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 4);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Skill_Version = int.Parse(configs_version_data[3]);
         }
         else
         {
@@ -195,7 +190,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 5);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Upgrade_Version = int.Parse(configs_version_data[4]);
         }
         else
         {
@@ -210,7 +204,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 6);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Farm_Version = int.Parse(configs_version_data[5]);
         }
         else
         {
@@ -225,7 +218,6 @@ public class ConfigManager
             Dictionary<byte, object> opParam = new Dictionary<byte, object>();
             opParam.Add(1, 7);
             ServerInit.photonServer.GetConfig(opParam);
-            Curent_Premium_Version = int.Parse(configs_version_data[6]);
         }
         else
         {
@@ -245,42 +237,49 @@ public class ConfigManager
         {
             conf_Item = configData;
             Curent_Item = configData;
+            Curent_Item_Version = int.Parse(configs_version_data[0]);
             GetShopConfig();
         }
         else if (config == 2)
         {
             conf_Shop = configData;
             Curent_Shop = configData;
+            Curent_Shop_Version = int.Parse(configs_version_data[1]);
             GetLocalConfig();
         }
         else if (config == 3)
         {
             conf_Local = configData;
             Curent_Local = configData;
+            Curent_Local_Version = int.Parse(configs_version_data[2]);
             GetSkillConfig();
         }
         else if (config == 4)
         {
             conf_Skill = configData;
             Curent_Skill = configData;
+            Curent_Skill_Version = int.Parse(configs_version_data[3]);
             GetUpgradeConfig();
         }
         else if (config == 5)
         {
             conf_Upgrade = configData;
             Curent_Upgrade = configData;
+            Curent_Upgrade_Version = int.Parse(configs_version_data[4]);
             GetFarmConfig();
         }
         else if (config == 6)
         {
             conf_Farm = configData;
             Curent_Farm = configData;
+            Curent_Farm_Version = int.Parse(configs_version_data[5]);
             GetPremiumConfig();
         }
         else if (config == 7)
         {
             conf_Premium = configData;
             Curent_Premium = configData;
+            Curent_Premium_Version = int.Parse(configs_version_data[6]);
             Application.LoadLevel("menu");
         }
     }
@@ -318,36 +317,42 @@ public class ConfigManager
             {
                 conf_Item = conf_temp_data;
                 Curent_Item = conf_temp_data;
+                Curent_Item_Version = int.Parse(configs_version_data[0]);
                 GetShopConfig();
             }
             else if (confId == 2)
             {
                 conf_Shop = conf_temp_data;
                 Curent_Shop = conf_temp_data;
+                Curent_Shop_Version = int.Parse(configs_version_data[1]);
                 GetLocalConfig();
             }
             else if (confId == 3)
             {
                 conf_Local = conf_temp_data;
                 Curent_Local = conf_temp_data;
+                Curent_Local_Version = int.Parse(configs_version_data[2]);
                 GetSkillConfig();
             }
             else if (confId == 4)
             {
                 conf_Skill = conf_temp_data;
                 Curent_Skill = conf_temp_data;
+                Curent_Skill_Version = int.Parse(configs_version_data[3]);
                 GetUpgradeConfig();
             }
             else if (confId == 5)
             {
                 conf_Upgrade = conf_temp_data;
                 Curent_Upgrade = conf_temp_data;
+                Curent_Upgrade_Version = int.Parse(configs_version_data[4]);
                 GetFarmConfig();
             }
             else if (confId == 6)
             {
                 conf_Farm = conf_temp_data;
                 Curent_Farm = conf_temp_data;
+                Curent_Farm_Version = int.Parse(configs_version_data[5]);
                 GetPremiumConfig();
             }
             else if (confId == 7)
@@ -355,6 +360,7 @@ public class ConfigManager
              
                 conf_Premium = conf_temp_data;
                 Curent_Premium = conf_temp_data;
+                Curent_Premium_Version = int.Parse(configs_version_data[6]);
                 Application.LoadLevel("menu");
             }
         }
