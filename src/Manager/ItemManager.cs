@@ -289,11 +289,12 @@ namespace Manager
           	string[] locate = item.location.Split(',');
           	if(charId == int.Parse(locate[0]) && item.id == id)
           	{
-	            // Stacks larger than count are reduced and the loop keeps going, so every matching
-	            // stack loses count, not just one.
+	            // A stack larger than count is reduced and the method returns, so only the first
+	            // matching stack loses count.
 	            if(item.amount > count)
 	            {
 	              item.amount -= count;
+	              return;
 	            }
 	            else
 	            {
