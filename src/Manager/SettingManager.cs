@@ -159,7 +159,11 @@ namespace Manager
 
                     Resolution[] Res_list = (Resolution[])Screen.resolutions;
 
-                    if (Res_list[Curent_Resolution].width < 800 || Res_list[Curent_Resolution].height < 600)
+                    if (Curent_Resolution < 0 || Curent_Resolution >= Res_list.Length)
+                    {
+                        Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, FullScreen);
+                    }
+                    else if (Res_list[Curent_Resolution].width < 800 || Res_list[Curent_Resolution].height < 600)
                     {
 
                         Screen.SetResolution(800, 600, FullScreen);
