@@ -67,12 +67,15 @@ public class MapManager : MonoBehaviour
      * ======================================== */
 	public void GenerateMap()
 	{
-		// count is the player's index in the server list, used as the spawn slot on that player's
-		// team; so each team needs at least as many tagged spawns as the total list size.
+		// count is the player's index in the server list; the spawn slot is the player's index
+		// within that player's own team.
 		int count = 0;
+		int redCount = 0;
+		int blueCount = 0;
 		foreach(MapPlayer player in mapPlayers) {
+			int slot = player.team == SIDE_RED ? redCount++ : (player.team == SIDE_BLUE ? blueCount++ : 0);
 			if(player.id == ServerInit.photonServer.playerID){
-				GameObject watshFrom = GetSide(player.team, count);
+				GameObject watshFrom = GetSide(player.team, slot);
 				player.modelObject = (GameObject) Instantiate(this.player, watshFrom.transform.position, watshFrom.transform.rotation);
 				player.modelObject.tag = "Player";
 				myPlayer = player.modelObject;
@@ -81,7 +84,7 @@ public class MapManager : MonoBehaviour
 				
 				camera.GetComponent<cameraTouchMove>().SetTarget(player.modelObject);
 			} else if (player.id != ServerInit.photonServer.playerID){
-				GameObject watshFrom = GetSide(player.team, count);
+				GameObject watshFrom = GetSide(player.team, slot);
 				player.modelObject = (GameObject) Instantiate(this.player, watshFrom.transform.position, watshFrom.transform.rotation);
 				player.modelObject.tag = "Enemy";
 				// The child collider is switched on so the enemy can be hit or picked; FindChild
