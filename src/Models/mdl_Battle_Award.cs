@@ -68,7 +68,7 @@ namespace Models {
 			this.w_throwing /= COUNTER;
 			this.w_heavy /= COUNTER;
 			this.w_shotgun /= COUNTER;
-			this.p_xp += (int)Math.Round(this.p_dmg * 0.2f);
+			this.p_xp += (int)Math.Round(this.p_xp * 0.2f);
 			this.p_dmg += 100 + (int)Math.Round(this.p_dmg * 0.2f);
 		}
 		
