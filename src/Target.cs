@@ -75,8 +75,9 @@ public class Target : MonoBehaviour {
 				
 				Ray r = new Ray(meP,enemyP-meP);
 				int curent_state = 0;
-				// Seen only within viewD (8) and when the ray hits no collider within that length.
-				if(d<=viewD && !Physics.Raycast(r,viewD)){
+				RaycastHit hit;
+				// Seen only within viewD (8) and when no collider other than the player lies between them.
+				if(d<=viewD && (!Physics.Raycast(r,out hit,Vector3.Distance(meP,enemyP)) || hit.transform.IsChildOf(enemyList[i].transform))){
 					curent_state = 1;
 				}else{
 					curent_state = 0;
@@ -94,7 +95,8 @@ public class Target : MonoBehaviour {
 			// Refreshed each frame from the current player's weapon, so CanShoot uses the same
 			// range.
 			shootD = g.GetComponent<PlayerShoot>().GetCurentShootDist();
-			if(d2<=shootD && !Physics.Raycast(r2,shootD)){
+			RaycastHit hit2;
+			if(d2<=shootD && (!Physics.Raycast(r2,out hit2,Vector3.Distance(meP,enemyP)) || hit2.transform.IsChildOf(g.transform))){
 				// In shot range overrides plain visibility.
 				state = 2;
 			}
