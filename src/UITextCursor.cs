@@ -109,7 +109,7 @@ public class UITextCursor : MonoBehaviour
 
         if (mInst.mSprite == null)
             return;
-		if (!mInst.enabled)
+		if (!mInst.enabled || mInst.mSprite.alpha < 1f)
 		{
 			mInst.enabled = true;
 			mInst.mSprite.alpha = 1f;
@@ -164,8 +164,8 @@ public class UITextCursor : MonoBehaviour
             Spawn();
         }
 
-        // Spawn always assigns mInst, so this check only guards against Spawn failing.
-        if (mInst != null)
+        // Spawn always assigns mInst; the sprite is only cached once Start has run.
+        if (mInst != null && mInst.mSprite != null)
 		{
 			mInst.mSprite.atlas = atlas;
 			mInst.mSprite.spriteName = sprite;
