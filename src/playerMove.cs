@@ -225,6 +225,13 @@ public class playerMove : MonoBehaviour
         {
             var targetPosition = TORDATEC.TORDATEC_Main.map_generator.l_map[cID].GO.transform.position;
             transform.position = new Vector3(targetPosition.x, transform.position.y, targetPosition.z);
+            if (CellColider != null)
+            {
+                CellColider.GetComponent<MapCell>().SetFree();
+            }
+            var newCell = TORDATEC.TORDATEC_Main.map_generator.l_map[cID].GO;
+            newCell.GetComponent<MapCell>().SetBusy();
+            CellColider = newCell.collider;
             cellID = cID;
         }
        
