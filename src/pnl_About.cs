@@ -103,6 +103,7 @@ public class pnl_About : MonoBehaviour {
 			} else {
 				InterfaseManager.ShowServerMsg2("global.need_6_lvl_for_on");
 			}
+			return;
 		} else if(target == b_add_life){
 			// The life cap is base life plus the bonus for the purchased life level. A refill is
 			// offered only below the cap and with at least 500 credits.
@@ -115,6 +116,7 @@ public class pnl_About : MonoBehaviour {
 			} else {
 				InterfaseManager.ShowServerMsg2("global.life_fool");
 			}
+			return;
 		}
 		
         if (!pnl_FindBattle_PopUp.isBattleFind)
