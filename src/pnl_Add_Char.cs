@@ -135,7 +135,7 @@ public class pnl_Add_Char : MonoBehaviour
 
 			if (current_r <= PlayerManager._PlayerData.gold)
 			{
-				b_ok_r.GetComponent<Show_Hide_Button>().Hide();
+				b_ok_r.GetComponent<Show_Hide_Button>().Show();
 				blue.color = new Color(1,1,1,0);
 			}
 			else
