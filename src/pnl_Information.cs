@@ -358,8 +358,8 @@ public class pnl_Information : Pnl_Basic
 		else if (pt == 2 && PlayerPrefs.GetInt("ch_farm_s") == 1) SoundManager.PlaySound("new_users", 0.3f);
 
 		int t_index = 0;
-		isNewFinder = false;
-		isFarmFinder = false;
+		if (pt == 1) isNewFinder = false;
+		else isFarmFinder = false;
 
 		// The flash lasts 20 steps of 0.1 s, about 2 s. Over that time the colour pulses white to
 		// red with a period of 0.8 s.
