@@ -100,6 +100,7 @@ public class pnl_Item_InBattle : MonoBehaviour
                             this.transform.parent = hit.collider.gameObject.transform;
                             MainInterfase.outItem.Remove(inventory_item);
                             PlayerManager._PlayerData.allPlayerItems.Add(inventory_item);
+                            inventory_item.location = ControlManager.player.GetComponent<playerMove>().chr.ch_ID + ",inventory";
                         }
                         else //внутри.
                         {
