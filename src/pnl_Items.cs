@@ -197,7 +197,7 @@ public class pnl_Items : MonoBehaviour
             }
 
             // The first release starts a 0.5 s window. A second release inside it equips the item
-            // and returns before saving here, since ToDresed saves.
+            // and returns before saving here when ToDresed has already saved.
             if(!isDoobleClic)
             {
                 isDoobleClic = true;
@@ -205,9 +205,11 @@ public class pnl_Items : MonoBehaviour
             }
             else
             {
+                string _prevLoc = inventory_item.location;
                 TryAddToChar();
                 isDoobleClic = false;
-                return;
+                if (!isChang && inventory_item.location != _prevLoc)
+                    return;
             }
 
             // A successful move rebuilds the grid. Otherwise the item only snaps back into
