@@ -264,6 +264,8 @@ public class pnl_Menu : Pnl_Basic {
 			is_save_pass = 1;
 		} else {
 			is_save_pass = 0;
+			if (PlayerPrefs.HasKey("save_pass"))
+				PlayerPrefs.DeleteKey("save_pass");
 		}
 	}
 
