@@ -544,9 +544,9 @@ public class pnl_Shop : MonoBehaviour {
             }
             else
             {
-                // For non-"game" items being sold, the displayed cost is curecnCost times 1000,
+                // For non-"game" items being sold, the displayed cost is curecnCost times 100,
                 // formatted as a float string.
-                l_Item_Cost.text = (curecnCost*1000f).ToString();
+                l_Item_Cost.text = (curecnCost*100f).ToString();
             }
         }
         
@@ -766,8 +766,8 @@ public class pnl_Shop : MonoBehaviour {
                 else
                 {
                     // Non-"game" sell prices are truncated first and then multiplied by 100, so
-                    // coast 10 adds 700. UpdateInformation scales the same kind of item by 1000,
-                    // so the two figures are on different scales.
+                    // coast 10 adds 700. UpdateInformation scales the same kind of item by 100,
+                    // so the two figures are on the same scale.
                     b += (int)(Manager.ShopManager.GetItemShop(bi.id).coast * 0.75f) * 100;
                 }
             }
