@@ -86,6 +86,8 @@ public class BarracksTests
 	public void ASoldierIsHiredForCreditsAndDismissedFromHisCard()
 	{
 		Lobby(Edit("\"credits\":5000=>\"credits\":20000"));
+		Game.Do("click " + C + "B_Add_Char", "click " + B + "AddChar/B_Ok_Real");
+		Assert.Equal(new object[] { "add", "r", 7 }, Game.Sent(ClientServerOprCode.FARM_CHAR_OPERATIONS).Last().Parameters.Values);
 		Game.Do("click " + C + "B_Add_Char");
 		Assert.Equal("Hire a soldier for 7 gold or 10000 credits?", Game.Label(B + "AddChar/CharName"));
 		Game.Do("click " + B + "AddChar/B_Ok_Game");
@@ -208,7 +210,9 @@ public class BarracksTests
 		Game.Do("click " + C + "B_CharMore");
 		Assert.Equal("Alpha", Game.Label(B + "About/CharName"));
 		Assert.StartsWith("6\n1400\n", Game.Label(B + "About/Statistic"));
+		pnl_FindBattle_PopUp.isBattleFind = true;
 		Game.Do("click " + B + "About/B_Stop_XP");
+		Assert.Equal(Text("global.stop_xp"), Msg());
 		Assert.Equal(new object[] { 0, 1 }, Game.Sent(ClientServerOprCode.X2XP_USE).Last().Parameters.Values);
 		Assert.Equal(Text("global.b_start_xp"), Game.Label(B + "About/B_Stop_XP/Label"));
 		Game.Do("click " + B + "About/B_Add_Life", "click " + IM + "BattleMenu/TrenningPopUp/B_Ok");

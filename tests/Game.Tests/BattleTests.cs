@@ -97,6 +97,9 @@ public class BattleTests
 		Game.Do("tap world/MapCell(30)*");
 		mdl_activity sent = new mdl_activity((DRADELOR.JSON.JSONObject)new DRADELOR.JSON.JSONParser((string)Sent(ClientEvenOprCode.ACTIVITY).Single().Parameters[1]).getValue());
 		Assert.Equal(new List<int> { 33, 32, 31, 30 }, sent.patch);
+		// the turn given again before the walk: one more tap on the same cell only previews
+		Game.Do("reply CHAR_CHANGE 1=i:0 2=i:21", "wait 0.1", "tap world/MapCell(30)*");
+		Assert.Single(Sent(ClientEvenOprCode.ACTIVITY));
 		Game.Do(Activity("{\"activ\":\"move\",\"cell\":30,\"client\":0,\"sound\":\"\",\"target\":\"p\",\"patch\":[33,32,31,30]}"), "wait 3");
 		Assert.Equal(30, Move(0).cellID);
 		Assert.True(TORDATEC_Main.map_generator.l_map[33].isEmpty);
@@ -353,5 +356,14 @@ public class BattleTests
 		var moved = Game.Sent(ClientServerOprCode.GET_ITEM_FROM_ENEMI).Single().Parameters;
 		Assert.Contains("{\"id\":202,\"amount\":1,\"location\":\"2,inventory\"}", (string)moved[2]);
 		Assert.Contains("{\"id\":202,\"amount\":54,\"location\":\"0,inventory\"}", (string)moved[3]);
+	}
+
+	[Fact]
+	public void AWeaponTakenFromADropJoinsTheBackpack()
+	{
+		ToBattle();
+		Game.Do("reply 51 1=i:0 2=i:21", "event DROP 1=i:20 2=i:2 3=s:{\"allPlayerItems\":[{\"id\":101,\"amount\":1,\"location\":\"2,inventory\"}]} 4=i:7",
+			"wait 0.5", "tap Drop(Clone)", "drag " + MI + "Drop/outGrid/ItemOnBattle(Clone) " + MI + "Inventar/InventarPnl/inventarGrid", "click " + MI + "Inventar/b_Close");
+		Assert.Contains("{\"id\":101,\"amount\":1,\"location\":\"0,inventory\"}", (string)Game.Sent(ClientServerOprCode.GET_ITEM_FROM_ENEMI).Single().Parameters[3]);
 	}
 }

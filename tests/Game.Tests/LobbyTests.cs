@@ -122,6 +122,7 @@ public class LobbyTests
 		Assert.Equal(-1, Game.Sent(108)[0].Parameters[1]);
 		Game.Do("reply PLAYERR_FRIENDS 1=s:{\"friendsList\":[\"bob\"]} 5=s:ansv", "reply 107 1=s:{\"ignoreList\":[\"bob\"]}",
 			"click " + IM + "Friends/B_Friends");
+		Assert.Equal("[bee22d](Online)[-]", Game.Label(IM + "Friends/online"));
 		Assert.Equal("Remove friend", Game.Label(IM + "Friends/B_To_Friend/Label"));
 		Assert.Equal("Stop ignoring", Game.Label(IM + "Friends/B_To_Ignor/Label"));
 		Assert.Equal(1, Game.Find(IM + "Friends/Char/Panel/Grid").transform.childCount);
