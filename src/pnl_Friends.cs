@@ -6,9 +6,6 @@ using Utilit;
 
 public class pnl_Friends : MonoBehaviour
 {	
-	/// <summary>
-	/// ButtonClickHandler stores the same values as literals 0, 1 and 2 in current_filter.
-	/// </summary>
 	public const int FILTER_ALL 	= 0; 	// Filter all players
 	public const int FILTER_FRIENDS = 1;		// Filter friend plyers
 	public const int FILTER_IGNOR 	= 2;	// Filter ignore players
@@ -114,7 +111,7 @@ public class pnl_Friends : MonoBehaviour
         if (target == b_all)
         {
             ShowAllChars(null,null);
-			current_filter = 0;
+			current_filter = FILTER_ALL;
         }
 		else if (target == b_close)
 		{
@@ -124,12 +121,12 @@ public class pnl_Friends : MonoBehaviour
 		else if (target == b_friends)
 		{
             ShowFriendsChars(null,null);
-			current_filter = 1;
+			current_filter = FILTER_FRIENDS;
 		}
 		else if (target == b_ignor)
 		{
             ShowIgnorChars(null,null);
-			current_filter = 2;
+			current_filter = FILTER_IGNOR;
 		}
 		else if (target == b_find)
 		{
