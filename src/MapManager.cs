@@ -67,9 +67,7 @@ public class MapManager : MonoBehaviour
      * ======================================== */
 	public void GenerateMap()
 	{
-		// count is the player's index in the server list; the spawn slot is the player's index
-		// within that player's own team.
-		int count = 0;
+		// The spawn slot is the player's index within that player's own team.
 		int redCount = 0;
 		int blueCount = 0;
 		foreach(MapPlayer player in mapPlayers) {
@@ -94,7 +92,6 @@ public class MapManager : MonoBehaviour
 				player.modelObject.GetComponent<PlayerView>().isEnemy = true;
 				player.playerReciver = player.modelObject.GetComponent<playerMove>();
 			}
-			count ++;
 		}
 	}
 	
