@@ -137,8 +137,8 @@ public class pnl_Add_Skills : MonoBehaviour
         if (panel.enabled)
         {
             ButtonTextInsert();
-            isSendSkillUp = false;
         }
+        isSendSkillUp = false;
     }
 
     private void ButtonTextInsert()
