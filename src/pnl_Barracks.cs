@@ -779,10 +779,8 @@ public class pnl_Barracks : MonoBehaviour {
     void OnUpdateSkillEvent(object sender, System.EventArgs e)
     {
         // The data event can arrive before Start has found the grids.
-        if (g_char_grid != null)
-        {
-            ShowAllChars();
-        }
+        if (g_char_grid == null) return;
+        ShowAllChars();
         ShowAllItem(PlayerManager._PlayerData.allPlayerItems);
         ShowCharSkill();
         g_char_grid.repositionNow = true;
