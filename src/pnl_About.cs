@@ -158,7 +158,7 @@ public class pnl_About : MonoBehaviour {
         l_char_statistic.text   = 
 			chr.ch_level     + "\n"
            + chr.ch_exp      + "\n"
-           + Manager.PlayerManager.GetRankName(Manager.PlayerManager.GetRankLvl(chr.ch_rank)) + "\n"
+           + Manager.PlayerManager.GetRankName(Manager.PlayerManager.GetRankLvlIco(chr.ch_rank) - 1) + "\n"
 		   + GetRankTxt()  + "\n\n"
            + chr.ch_statistic.GetRaiting() + "\n"
            + chr.ch_statistic.game + "\n"
