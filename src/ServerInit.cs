@@ -30,10 +30,10 @@ public class ServerInit : MonoBehaviour {
     }
     public static string p_last_pass {
         get{
-            return PlayerPrefs.GetString("p_last_pass");
+            return pnl_Menu.p_last_pass;
         }
         set{    
-            PlayerPrefs.SetString("p_last_pass",value);
+            pnl_Menu.p_last_pass = value;
         }
     }
 

@@ -21,8 +21,8 @@ public class pnl_Registr_Panel : MonoBehaviour {
     }
     public static string p_last_pass
     {
-        get { return PlayerPrefs.GetString("p_last_pass"); }
-        set { PlayerPrefs.SetString("p_last_pass", value); }
+        get { return pnl_Menu.p_last_pass; }
+        set { pnl_Menu.p_last_pass = value; }
     }
 
     void Start()
