@@ -118,6 +118,8 @@ public class BarracksTests
 		Assert.Equal("Raise HEALTH (HIT POINTS) by 10 for 1000 credits?", Game.Label(IM + "AddSkillPopUp/CharName"));
 		Game.Do("click " + IM + "AddSkillPopUp/B_Buy");
 		Assert.Equal(new object[] { 1, 3, "life", 0 }, Game.Sent(ClientServerOprCode.CHAR_SKILLS_UPDATE).Last().Parameters.Values);
+		Game.Do("click " + IM + "AddSkill/B_Close", "reply 5 1=i:4000 2=i:100", "wait 0.1", "click " + C + "B_AddSkills", "click " + IM + "AddSkill/B_Plus_h3");
+		Assert.Equal(0f, Game.Find(IM + "AddSkillPopUp").transform.localPosition.x);
 	}
 
 	/// <summary>Alpha (level 3, 5000 credits, 100 gold) has moves at level 1; its next level costs 1000 credits and needs level 2.</summary>
@@ -209,7 +211,7 @@ public class BarracksTests
 		Lobby(Edit("\"ch_level\":3,\"ch_exp\":450=>\"ch_level\":6,\"ch_exp\":1400;\"curentLife\":110=>\"curentLife\":50"));
 		Game.Do("click " + C + "B_CharMore");
 		Assert.Equal("Alpha", Game.Label(B + "About/CharName"));
-		Assert.StartsWith("6\n1400\n", Game.Label(B + "About/Statistic"));
+		Assert.StartsWith("6\n1400\nRefugee\n", Game.Label(B + "About/Statistic"));
 		pnl_FindBattle_PopUp.isBattleFind = true;
 		Game.Do("click " + B + "About/B_Stop_XP");
 		Assert.Equal(Text("global.stop_xp"), Msg());

@@ -113,6 +113,7 @@ public class StartTests
 		Game.Do("click Menu/b_Registr", "type Menu/RegistrPanel/Input_Name newbie", "type Menu/RegistrPanel/Input_Email ann@mail.com",
 			"type Menu/RegistrPanel/Input_Pass pass123", "type Menu/RegistrPanel/Input_Pass_2 pass123", "click Menu/RegistrPanel/b_Reg",
 			"reply REGISTR 1=i:4077 2=i:0", "wait 0.5");
+		Assert.False(PlayerPrefs.HasKey("p_last_pass"));
 		ServerInit.photonServer.Disconnect();
 		Game.Do("wait 5");
 		Assert.Equal("pass123", Game.Sent(ClientServerOprCode.LOGIN)[0].Parameters[2]);
