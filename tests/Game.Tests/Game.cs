@@ -25,6 +25,8 @@ static class Game
 	public static void Start(params string[] commands)
 	{
 		System.Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		// A new program has no clock left running from the last test's battle.
+		Manager.BattleManager.tmr?.Stop();
 		Host.Start();
 		Do(commands);
 	}
